@@ -1,0 +1,8 @@
+namespace Base
+{
+    public struct DataFromFile
+    {
+        public string strByte;
+        public string strInfo;
+    }
+}

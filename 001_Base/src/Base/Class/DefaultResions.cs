@@ -1,0 +1,8 @@
+namespace Base
+{
+    public enum DefaultResions
+    {
+        Low = 26,
+        High = 78
+    }
+}

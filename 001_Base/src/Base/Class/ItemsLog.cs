@@ -1,0 +1,8 @@
+namespace Base
+{
+    public struct ItemsLog
+    {
+        public int higt;
+        public int low;
+    }
+}

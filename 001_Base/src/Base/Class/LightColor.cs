@@ -1,0 +1,9 @@
+namespace Base
+{
+    public enum LightComPort
+    {
+        eLost = 0,
+        eNotConnected = 1,
+        eConnected = 2,
+    }
+}

@@ -1,0 +1,10 @@
+namespace Base
+{
+
+    internal enum TypString
+    {
+        eChoseTime = 0,    
+        eChoseAdress = 1,
+        eChoseTimeDevice = 2,
+    }
+}

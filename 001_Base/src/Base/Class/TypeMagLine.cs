@@ -1,0 +1,9 @@
+namespace Base
+{
+    public enum TypeMAGLine
+    {
+        eExternalLine = 0,
+        eOutLine = 1,
+        eUndefined = 2
+    }
+}

@@ -1,0 +1,10 @@
+namespace Base
+{
+    public enum TypeZoneSecurityOrFireGM125
+    {
+        eSecurity = 0,
+        eFire = 1,
+        eAny = 2,
+        eNotUse = 3,
+    }
+}
