@@ -73,6 +73,24 @@ namespace Base
         public static bool bLoadInfoAboutAllD = false; // отвечает за общую загрузку данных
         public static bool bGetInfoSystemNoRead = false; // отвечает за продолжение функции + не чистит буффера !!!
         public static bool bNotClearBuffer = false; // запрет отчистки буффера перед отправкой
+        // индексы пакета и коды команд (MSG_Standart, MSG_Update_GM_V2)
+        public const int INFO_TM = 4; // признак ответа устройства
+        public const int CMD = 5; // код команды
+        public const byte WR_DATA2 = 0x81; // ошибка записи (MSG_ERROR)
+        public const byte WR_AES = 0x82; // запись области AES (MSG_OK)
+        public const byte RD_REC = 0x86; // чтение записи журнала
+        public const byte WR_MES = 0x8C; // запись настроек (MSG_CONFIG_SAVE)
+        public const byte RD_MES = 0x8D; // чтение настроек (MSG_CONFIG_LOAD)
+        public const byte RD_DATA2 = 0x9C; // чтение памяти кнопок (MSG_TM_SET)
+        public const byte ID_REQUEST = 0x9F; // идентификатор устройства (MSG_INFO_GET)
+        public const byte ERASE_FLASH = 0xFA; // стирание флеша (MSG_CLEAR_CRC)
+        public const byte CHSUM_FLASH = 0xFB; // расчет КС в памяти
+        // индексы в infoCountData
+        public const int m_Row125 = 0; // количество ШС
+        public const int countRelay = 1; // общее количество реле
+        public const int m_RowPU = 2; // количество реле ПУ
+        public const int m_RowRelay = 3; // количество реле релейных модулей
+        public const int countKey = 4; // количество ключей
         public static void ResetDefaultState()
         {
             bGetInfoSystem = false;

@@ -16,6 +16,7 @@ namespace BaseWinForm
         delegate void OnSetTextToolStripStatus(StatusStrip DataForChange, string moreText, TypeDeviceGM type);
         delegate void OnShowDataGrid(DataGridView DataForChange, TypeActionForControl TypeAction, bool bSetValue);
         delegate void ProgressBarDelegate(ProgressBar dp, object value);
+        delegate void TextDelegate(Label lb, string str);
         delegate void SetActionControl(ToolStrip ToolBarForChange, TypWindows State, bool bSetValue = false, string str = null, TypeActionForControl action = TypeActionForControl.eAdd, 
                                                 ToolStripComboBox Combo = null, ToolStripButton Btn=null, CheckBox chk = null);
         delegate void ShowListAdapter(Form FormForChange, ToolStripComboBox Combo);
@@ -318,6 +319,19 @@ namespace BaseWinForm
                     ProgressBarForChange.Value += 1;
                     return;
                 }
+            }
+        }
+
+        public void UpdateText(Label TextForChange, string str)
+        {
+            if (TextForChange.InvokeRequired == true)
+            {
+                TextDelegate d = new TextDelegate(UpdateText);
+                TextForChange.Invoke(d, new object[] { TextForChange, str });
+            }
+            else
+            {
+                TextForChange.Text = str;
             }
         }
 

@@ -133,11 +133,11 @@ namespace Base
                         }
                         else if (DataGride == NumberDataGride.eChoseRelay)
                         {
-                            DataForChange.Rows[i + 10].Visible = b;
+                            DataForChange.Rows[i + State.usOffsetForShReleayGM].Visible = b;
                         }
                         else if (DataGride == NumberDataGride.eChoseKey)
                         {
-                            DataForChange.Rows[i + 12].Visible = b;
+                            DataForChange.Rows[i + State.usOffsetForShKeyGM].Visible = b;
                         }
                         else if (DataGride == NumberDataGride.eChosePortAccess)
                         {
@@ -743,6 +743,11 @@ namespace Base
                 nStart = 14;
                 nEnd = 16;
             }
+            else if (Typ == TypString.eChoseTime)
+            {
+                nStart = 14;
+                nEnd = 16;
+            }
             else if (Typ == TypString.eChoseTimeDevice) // Для времени и даты
             {
                 nStart = 6;
@@ -1107,6 +1112,41 @@ namespace Base
         public TypeDeviceInputLineGMMAG GetTypeDeviceInputInLineMAG(int index)
         {
             return byArrayTypeDeviceInputInLineMAG[index];
+        }
+
+        public string GetTextTypeDeviceInputInLineMAG(int index)
+        {
+            TypeDeviceInputLineGMMAG nType = GetTypeDeviceInputInLineMAG(index);
+            if (nType == TypeDeviceInputLineGMMAG.eMag || nType == TypeDeviceInputLineGMMAG.eKeyBoard)
+            {
+                return DescriptionDevice.NameTypeDeviceMAG[0];
+            }
+            else if (nType == TypeDeviceInputLineGMMAG.eBUPURIP)
+            {
+                return DescriptionDevice.NameTypeDeviceMAG[1];
+            }
+            else if (nType == TypeDeviceInputLineGMMAG.eBUPU)
+            {
+                return DescriptionDevice.NameTypeDeviceMAG[2];
+            }
+            else if (nType == TypeDeviceInputLineGMMAG.eKey)
+            {
+                return DescriptionDevice.NameTypeDeviceMAG[3];
+            }
+            else if (nType == TypeDeviceInputLineGMMAG.eRelay)
+            {
+                return DescriptionDevice.NameTypeDeviceMAG[4];
+            }
+            else if (nType == TypeDeviceInputLineGMMAG.eGSMModule)
+            {
+                return DescriptionDevice.NameTypeDeviceMAG[5];
+            }
+            else if (nType == TypeDeviceInputLineGMMAG.eGrandMag)
+            {
+                return DescriptionDevice.NameTypeDeviceMAG[6];
+            }
+
+            return DescriptionDevice.NameTypeDeviceMAG[7];
         }
         #endregion
 

@@ -2,9 +2,8 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using Base.Used_class;
 
-using WinSystem;
+using BaseWinForm;
 
 namespace Base
 {
@@ -473,7 +472,7 @@ namespace Base
                 if (Type == TypeDeviceGM.GMV2_PU)
                     dataGridView.Rows[State.usOffsetForShKeyPU - 1].Cells[Index].Value = (byArray[10] == 0) ? false : true;
                 else if (Type != TypeDeviceGM.GMV2Mag)
-                    dataGridView.Rows[11].Cells[Index].Value = (byArray[10] == 0) ? false : true;
+                    dataGridView.Rows[State.usOffsetForShKeyGM - 1].Cells[Index].Value = (byArray[10] == 0) ? false : true;
 
                 if (Type == TypeDeviceGM.GMV2Grand || Type == TypeDeviceGM.GMV2_PU)
                 {

@@ -5,5 +5,6 @@ namespace Base
         eLost = 0,
         eNotConnected = 1,
         eConnected = 2,
+        eErrorAdapter = eLost,
     }
 }

@@ -7,12 +7,15 @@ namespace Base
     /// </summary>
     internal enum NumberDataGride
     {
-        eChoseTypeSh = 0,
+        eChoseTypeSh = 2,
         eChoseTypeSHVerOld = 1,
-        eChoseGroup = 2,
-        eChoseKey = 3,
+        eChoseGroup = 3,
+        eChoseKey = 5,
         eChoseRelay = 4,
-        eChosePortAccess = 5,
-        eChoseKeyBoard = 6,
+        eChosePortAccess = 7,
+        eChoseKeyBoard = 9,
+        eChoseTypeSH = eChoseTypeSh,
+        eChoseLog = 12, // журнал ГМ
+        eChoseProtocol = 13, // журнал ПУ
     }
 }

@@ -6,5 +6,6 @@ namespace Base
         eChoseTime = 0,    
         eChoseAdress = 1,
         eChoseTimeDevice = 2,
+        eTypeGsmModem = 3,
     }
 }

@@ -19,7 +19,8 @@ namespace Base
         eKey = 5,  // ключ контроля 
         eRelay = 6,
         eGSMModule = 7, // gsm модуль
-        eNotUse = 8
+        eNotUse = 8,
+        eNotUsed = eNotUse,
     }
 
     public enum TypeDeviceInputLineGMPU
@@ -33,7 +34,8 @@ namespace Base
         eKey = 6,  // ключ контроля 
         eRelay = 7,
         eGSMModule = 8, // gsm модуль
-        eNotUse = 9
+        eNotUse = 9,
+        eNotUsed = eNotUse,
     }
 
     public enum TypeDeviceInputLineGMV2
@@ -49,5 +51,6 @@ namespace Base
         eGSMDevice = 8, // gsm модуль
         eAPS = 9,
         eNotUsed = 10,
+        eSHDevice = eKeyBoard, // кнопочное устройство в ШС
     }
 }

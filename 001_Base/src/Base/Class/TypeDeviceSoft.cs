@@ -5,6 +5,9 @@ namespace Base
         eMainPK = 0,
         eMainPU = 1,
         eMainMagistrator = 2,
+        eMainGM3 = 3,
+        eMainGMV2Grand = eMainPK,
+        eMainGMV2_PU = eMainPU,
 
         eKeyBoardPK = 6,
         eKeyBoardPU = 7,

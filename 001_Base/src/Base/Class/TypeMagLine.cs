@@ -4,6 +4,7 @@ namespace Base
     {
         eExternalLine = 0,
         eOutLine = 1,
-        eUndefined = 2
+        eUndefined = 2,
+        eInLine = eExternalLine,
     }
 }

@@ -5,5 +5,6 @@ namespace Base
         eGetInfo = 0,
         eClearCrc = 1,
         eResetDevice = 2,
+        eDefaultSetings = eGetInfo, // запрос 0x9f
     }
 }

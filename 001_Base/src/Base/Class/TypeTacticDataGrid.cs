@@ -9,5 +9,6 @@ namespace Base
     {
         eAddTextHeader = 0,     // крайняя левая запись в строке в гриде - проставляющая строки столбцы
         eAddBool = 1,       // добавление сушек в грид на форме конфигурация 
+        eAddText = eAddTextHeader,
     }
 }

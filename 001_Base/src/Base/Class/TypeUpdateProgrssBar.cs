@@ -3,6 +3,7 @@ namespace Base
     public enum TypeUpdateProgressBar
     {
         eGetValue,
-        eGetAuvtoUpdate
+        eGetAuvtoUpdate,
+        eOnlyFlashMem
     }
 }

@@ -98,6 +98,10 @@ namespace Base
             {
                 DescriptionDevice = new DescriptionTypDevice();
             }
+            else if (Typ == TypeDeviceGM.GMApc)
+            {
+                DescriptionDevice = new DescriptionTypDevice();
+            }
             else if (Typ == TypeDeviceGM.GMV2_PU)
             {
                 ArrayKeyTm = new string[8, 1];

@@ -1,20 +1,20 @@
 using System;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using WinSystem;
+using SystemInterfice = BaseWinForm.Interface;
 using HSEditControl;
 using TelefonEditControl;
 using PassportEditControl;
 
 namespace Base
 {
-    public class CReadAndSaveConfig
+    public partial class CReadAndSaveConfig
     {
         private CIniFiles ini = new CIniFiles("123.ini");
         private CVersionFileGM VersionFile = new CVersionFileGM("0.0.0.0");
         private DescriptionTypDevice Dev = new DescriptionTypDevice();
 
-        private static readonly SystemInterfice.StatusDialog DialogStatusClose = (SystemInterfice.StatusDialog)1;
+        private static readonly StatusDialog DialogStatusClose = (StatusDialog)1;
 
         public void SaveIniFileConfigDevice(List<DataGridView> ListDataGrid, TypeDeviceGM Typ, ref ReadData infoData)
         {
@@ -425,6 +425,7 @@ namespace Base
                     }
 
                     // [Group0]
+                    ListView = ListDataGrid[1];
                     for (iCount = 0; iCount < 4; iCount++) {
                         strSection = "Group" + iCount.ToString();
                         int i;
@@ -436,6 +437,7 @@ namespace Base
                         }
                     }
                     // Реле
+                    ListView = ListDataGrid[2];
                     for (iCount = 0; iCount < 2; iCount++) {
                         strSection = "Relay" + iCount.ToString();
                         int i;
@@ -465,6 +467,7 @@ namespace Base
                     }
 
                     // Ключи
+                    ListView = ListDataGrid[3];
                     for (iCount = 0; iCount < 4; iCount++) {
                         strSection = "Key" + iCount.ToString();
                         strPar = "Item0";
@@ -473,6 +476,7 @@ namespace Base
                         ini.WriteString(strSection, strPar, strValue);
                     }
 
+                    ListView = ListDataGrid[4];
                     for (iCount = 0; iCount < 24; iCount++) {
                         strSection = "KeyTm" + iCount.ToString();
                         int i;
@@ -491,6 +495,7 @@ namespace Base
                         }
                     }
                     // Темп.
+                    ListView = ListDataGrid[5];
                     for (iCount = 0; iCount < 1; iCount++) {
                         strSection = "LimitTehSH" + iCount.ToString();
                         int i;
@@ -1585,6 +1590,8 @@ namespace Base
                                 pa = ListView.Rows[i].Cells[iCount].Value as Passport;
                                 if (pa == null) {
                                     pa = new Passport(strValue);
+                                } else {
+                                    pa.Number = strValue;
                                 }
 
                                 txt.SetupControls(pa);
@@ -1635,6 +1642,8 @@ namespace Base
                                     pa = ListView.Rows[i].Cells[iCount].Value as Passport;
                                     if (pa == null) {
                                         pa = new Passport(strValue);
+                                    } else {
+                                        pa.Number = strValue;
                                     }
 
                                     txt.SetupControls(pa);
@@ -1756,6 +1765,8 @@ namespace Base
                                     tel = ListView.Rows[0].Cells[iCount].Value as Telefon;
                                     if (tel == null) {
                                         tel = new Telefon(strNumberOrCheck);
+                                    } else {
+                                        tel.Number = strNumberOrCheck;
                                     }
 
                                     txt.SetupControls(tel);
@@ -1972,6 +1983,8 @@ namespace Base
                                 pass = ListView.Rows[i].Cells[iCount].Value as Passport;
                                 if (pass == null) {
                                     pass = new Passport(strNumber);
+                                } else {
+                                    pass.Number = strNumber;
                                 }
 
                                 txt.SetupControls(pass);
@@ -2398,6 +2411,8 @@ namespace Base
                             pass = ListView.Rows[j].Cells[0].Value as Passport;
                             if (pass == null) {
                                 pass = new Passport(strNumber);
+                            } else {
+                                pass.Number = strNumber;
                             }
 
                             txt.SetupControls(pass);
@@ -2659,6 +2674,8 @@ namespace Base
                                     tel = ListView.Rows[0].Cells[iCount].Value as Telefon;
                                     if (tel == null) {
                                         tel = new Telefon(strNumberOrCheck);
+                                    } else {
+                                        tel.Number = strNumberOrCheck;
                                     }
 
                                     txt.SetupControls(tel);
@@ -2984,6 +3001,8 @@ namespace Base
                                 pass = ListView.Rows[i].Cells[j].Value as Passport;
                                 if (pass == null) {
                                     pass = new Passport(strValue);
+                                } else {
+                                    pass.Number = strValue;
                                 }
 
                                 txt.SetupControls(pass);
@@ -3021,21 +3040,23 @@ namespace Base
                                 txt = new TelefontEdit();
                             }
                             Telefon tel;
-                            tel = ListDataGrid.Rows[i].Cells[iCount].Value as Telefon;
+                            tel = ListDataGrid.Rows[iCount].Cells[i].Value as Telefon;
                             if (tel == null) {
                                 tel = new Telefon(strValue);
+                            } else {
+                                tel.Number = strValue;
                             }
 
                             txt.SetupControls(tel);
                             tel.Number = txt.GetUpdateText();
                             ListDataGrid.Rows[iCount].Cells[i].Value = tel;
 
-                            ListDataGrid.UpdateCellValue(iCount, i);
+                            ListDataGrid.UpdateCellValue(i, iCount);
                         }
                     } else if (i == 1) {
                         strValue = ini.ReadString(strSection, strPar, null);
                         ListDataGrid.Rows[iCount].Cells[i].Value = strValue;
-                        ListDataGrid.UpdateCellValue(iCount, i);
+                        ListDataGrid.UpdateCellValue(i, iCount);
 
                     } else if ((i > 0) &&
                         (i != 3)) {
@@ -3249,7 +3270,7 @@ namespace Base
                             hsEdit.SetupControls(h);
                             ListDataGrid.Rows[iCount].Cells[i].Value = h;
 
-                            ListDataGrid.UpdateCellValue(iCount, i);
+                            ListDataGrid.UpdateCellValue(i, iCount);
                         }
                     }
                 }
@@ -3570,6 +3591,8 @@ namespace Base
                 type = TypeDeviceGM.UpdateSoftProgramm;
             } else if (strValue == "GM125") {
                 type = TypeDeviceGM.GM125;
+            } else if (strValue == "GMLog") {
+                type = TypeDeviceGM.GMLog;
             }
 
             CSettingProgramm.SetTypeDeviceUpdate(type);
@@ -3590,15 +3613,20 @@ namespace Base
             strPar = "Version";
             strSection = "Type";
 
+            m_strText = String.Empty;
+
             strValue = ini.ReadString(strSection, strPar, strDefault);
 
             if (string.IsNullOrEmpty(strValue)) {
                 CSettingProgramm.SetTypeProgram(TypeProgramm.m_User);
             } else if (strValue == "Reg") {
+                m_strText = "Режим для Регулировки";
                 CSettingProgramm.SetTypeProgram(TypeProgramm.m_Reg);
             } else if (strValue == "Dev") {
+                m_strText = "Режим Разработчика";
                 CSettingProgramm.SetTypeProgram(TypeProgramm.m_Developer);
             } else if (strValue == "Debug") {
+                m_strText = "Режим для Тестирования";
                 CSettingProgramm.SetTypeProgram(TypeProgramm.m_Debug);
             }
             

@@ -1,0 +1,67 @@
+// Общая основа для TelefontEdit, PassportEdit и HsEdit: поле ввода, которое DataGridView
+// может показывать как свой элемент редактирования (IDataGridViewEditingControl).
+// Замена части библиотек производителя TelefonEditControl, PassportEditControl, HSEditControl.
+using System;
+using System.Windows.Forms;
+
+namespace EditControls
+{
+    public class EditingTextBox : TextBox, IDataGridViewEditingControl
+    {
+        public DataGridView EditingControlDataGridView { get; set; }
+        public int EditingControlRowIndex { get; set; }
+        public bool EditingControlValueChanged { get; set; }
+        public Cursor EditingPanelCursor { get { return Cursors.IBeam; } }
+        public bool RepositionEditingControlOnValueChange { get { return false; } }
+
+        public object EditingControlFormattedValue
+        {
+            get { return Text; }
+            set { Text = value as string ?? (value == null ? string.Empty : value.ToString()); }
+        }
+
+        public object GetEditingControlFormattedValue(DataGridViewDataErrorContexts context)
+        {
+            return EditingControlFormattedValue;
+        }
+
+        public void ApplyCellStyleToEditingControl(DataGridViewCellStyle dataGridViewCellStyle)
+        {
+            Font = dataGridViewCellStyle.Font;
+            ForeColor = dataGridViewCellStyle.ForeColor;
+            BackColor = dataGridViewCellStyle.BackColor;
+        }
+
+        public bool EditingControlWantsInputKey(Keys keyData, bool dataGridViewWantsInputKey)
+        {
+            switch (keyData & Keys.KeyCode) {
+                case Keys.Left:
+                case Keys.Right:
+                case Keys.Home:
+                case Keys.End:
+                case Keys.Delete:
+                    return true;
+                default:
+                    return !dataGridViewWantsInputKey;
+            }
+        }
+
+        public void PrepareEditingControlForEdit(bool selectAll)
+        {
+            if (selectAll) {
+                SelectAll();
+            } else {
+                SelectionStart = Text.Length;
+            }
+        }
+
+        protected override void OnTextChanged(EventArgs e)
+        {
+            EditingControlValueChanged = true;
+            if (EditingControlDataGridView != null) {
+                EditingControlDataGridView.NotifyCurrentCellDirty(true);
+            }
+            base.OnTextChanged(e);
+        }
+    }
+}
