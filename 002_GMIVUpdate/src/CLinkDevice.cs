@@ -338,6 +338,10 @@ namespace Base
                     return null;
                 }
             }
+            if (CSettingProgramm.IsSaveReciveDataInFile())
+            {
+                CError.WriteRecivelFile(BitConverter.ToString(byArray)); // принятые данные ([Setting] SaveRecievedData)
+            }
             return byArray;
         }
 
