@@ -401,7 +401,7 @@ namespace Base
                                         string Str = byArray[9].ToString();
                                         if (!string.IsNullOrEmpty(Str) && Str.Length > 0)
                                         {
-                                            cellDate.Value = cellDate.Value + "(T" + Str[0] + ")";
+                                            cellDate.Value = cellDate.Value + "(T" + Str[1] + ")";
                                         }
                                         else
                                         {
@@ -524,7 +524,7 @@ namespace Base
                                             string Str = byArray[9].ToString();
                                             if (!string.IsNullOrEmpty(Str) && Str.Length > 0)
                                             {
-                                                cellDate.Value = cellDate.Value + "(T" + Str[0] + ")";
+                                                cellDate.Value = cellDate.Value + "(T" + Str[1] + ")";
                                             }
                                             else
                                             {
@@ -653,7 +653,7 @@ namespace Base
                                         string Str = byArray[9].ToString();
                                         if (!string.IsNullOrEmpty(Str) && Str.Length > 0)
                                         {
-                                            cellDate.Value = cellDate.Value + "(T" + Str[0] + ")";
+                                            cellDate.Value = cellDate.Value + "(T" + Str[1] + ")";
                                         }
                                         else
                                         {
