@@ -1,11 +1,27 @@
 // Общая основа для TelefontEdit, PassportEdit и HsEdit: поле ввода, которое DataGridView
-// может показывать как свой элемент редактирования (IDataGridViewEditingControl).
+// может показывать как свой элемент редактирования (IDataGridViewEditingControl);
+// NumberValue - общая основа значений ячеек Telefon и Passport.
 // Замена части библиотек производителя TelefonEditControl, PassportEditControl, HSEditControl.
 using System;
 using System.Windows.Forms;
 
 namespace EditControls
 {
+    public class NumberValue
+    {
+        public string Number { get; set; }
+
+        public NumberValue(string strNumber)
+        {
+            Number = strNumber;
+        }
+
+        public override string ToString()
+        {
+            return Number ?? string.Empty;
+        }
+    }
+
     public class EditingTextBox : TextBox, IDataGridViewEditingControl
     {
         public DataGridView EditingControlDataGridView { get; set; }
@@ -53,6 +69,18 @@ namespace EditControls
             } else {
                 SelectionStart = Text.Length;
             }
+        }
+
+        // Значение в поле без признака изменения (SetupControls)
+        protected void SetupText(string str)
+        {
+            Text = str ?? string.Empty;
+            EditingControlValueChanged = false;
+        }
+
+        public string GetUpdateText()
+        {
+            return Text;
         }
 
         protected override void OnTextChanged(EventArgs e)

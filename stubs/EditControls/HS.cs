@@ -66,8 +66,7 @@ namespace HSEditControl
     {
         public void SetupControls(HS h)
         {
-            Text = h.ToString();
-            EditingControlValueChanged = false;
+            SetupText(h.ToString());
         }
     }
 }

@@ -4,18 +4,10 @@ using EditControls;
 
 namespace PassportEditControl
 {
-    public class Passport
+    public class Passport : NumberValue
     {
-        public string Number { get; set; }
-
-        public Passport(string strNumber)
+        public Passport(string strNumber) : base(strNumber)
         {
-            Number = strNumber;
-        }
-
-        public override string ToString()
-        {
-            return Number ?? string.Empty;
         }
     }
 
@@ -23,13 +15,7 @@ namespace PassportEditControl
     {
         public void SetupControls(Passport pass)
         {
-            Text = pass.Number ?? string.Empty;
-            EditingControlValueChanged = false;
-        }
-
-        public string GetUpdateText()
-        {
-            return Text;
+            SetupText(pass.Number);
         }
     }
 }

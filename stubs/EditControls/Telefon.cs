@@ -4,18 +4,10 @@ using EditControls;
 
 namespace TelefonEditControl
 {
-    public class Telefon
+    public class Telefon : NumberValue
     {
-        public string Number { get; set; }
-
-        public Telefon(string strNumber)
+        public Telefon(string strNumber) : base(strNumber)
         {
-            Number = strNumber;
-        }
-
-        public override string ToString()
-        {
-            return Number ?? string.Empty;
         }
     }
 
@@ -23,13 +15,7 @@ namespace TelefonEditControl
     {
         public void SetupControls(Telefon tel)
         {
-            Text = tel.Number ?? string.Empty;
-            EditingControlValueChanged = false;
-        }
-
-        public string GetUpdateText()
-        {
-            return Text;
+            SetupText(tel.Number);
         }
     }
 }

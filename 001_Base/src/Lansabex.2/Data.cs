@@ -738,12 +738,7 @@ namespace Base
                 nStart = 10;
                 nEnd = 14;
             }
-            else if (Typ == TypString.eTypeGsmModem)
-            {
-                nStart = 14;
-                nEnd = 16;
-            }
-            else if (Typ == TypString.eChoseTime)
+            else if (Typ == TypString.eTypeGsmModem || Typ == TypString.eChoseTime)
             {
                 nStart = 14;
                 nEnd = 16;
