@@ -155,6 +155,8 @@ namespace Base
                 {
                     return false;
                 }
+                // журнал читается заново: таблица, в которую DATA добавляет записи
+                m_ListDataGrid[Typ == TypeDeviceGM.GMV2Mag ? (int)NumberDataGride.eChoseKeyBoard : Typ == TypeDeviceGM.GMV2_PU ? (int)NumberDataGride.eChoseProtocol : (int)NumberDataGride.eChoseLog].Rows.Clear();
                 long lSize = Typ == TypeDeviceGM.GMV2Mag ? 7499 : 1023;
                 State.bReadLog = true;
                 State.lAdrressRecord = 0;

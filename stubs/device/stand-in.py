@@ -5,7 +5,7 @@
 # each request. `run` (next to this file) bridges it with socat to a pty linked where
 # SerialPort.GetPortNames() lists it.
 #
-# Framing (see 001_Base/src/Base/ReadData.cs, CRC.cs; notes in PROTOCOL.md):
+# Framing (see 001_Base/src/Base/ReadData.cs, CRC.cs):
 #   0xAA frame : [0]=0xAA [1],[2]=addresses [3]=counter [4]=payload length n
 #                [5..4+n]=payload (command code at [5]) [5+n]=CRC  -> 6+n bytes.
 #                CRC = CRC.CRC_16: Dallas/Maxim CRC-8 (reflected, 0x8C) over every byte
