@@ -69,10 +69,7 @@ namespace Base
                     byte[] byAnswer = Exchange(byRequest);
                     return byAnswer != null && m_infoData.GetData125(byAnswer, m_Typ, m_ListDataGrid, m_infoCountData);
                 }
-                // Блок, до которого доходит State.nNumberSh после последнего блока, который разбирает DATA
-                int nEnd = m_Typ == TypeDeviceGM.GMV2Grand ? (int)AdressSh.MessageExpressions + 30
-                    : m_Typ == TypeDeviceGM.GMV2_PU ? (int)AdressSh.MessageExpressions + 8
-                    : m_Typ == TypeDeviceGM.GMV2Mag ? 192 : -1;
+                int nEnd = EndBlock();
                 if (nEnd < 0 || !GetInfoDevice())
                 {
                     return false;
@@ -110,6 +107,208 @@ namespace Base
                 CError.WriteErrorFile(ex, true);
             }
             return bOk;
+        }
+
+        /// <summary> Блок, до которого доходит State.nNumberSh после последнего блока, который DATA читает и пишет; -1 - нет блоков </summary>
+        private int EndBlock()
+        {
+            return m_Typ == TypeDeviceGM.GMV2Grand ? (int)AdressSh.MessageExpressions + 30
+                : m_Typ == TypeDeviceGM.GMV2_PU ? (int)AdressSh.MessageExpressions + 8
+                : m_Typ == TypeDeviceGM.GMV2Mag ? 192 : -1;
+        }
+
+        /// <summary>
+        /// J14: запись конфигурации - блоки MSG_CONFIG_SAVE (AA 00 32 счетчик 12 8C блок [7..22] CRC), пока установлен
+        /// State.bSaveConfig: DATA на ответ RD_MES с [6] = State.nNumberSh переводит его на следующий блок своего порядка
+        /// записи (ГМ с блока 0, ПУ и МАГ с блока 40) до EndBlock
+        /// </summary>
+        public bool WriteConfig()
+        {
+            bool bOk = false;
+            try
+            {
+                int nEnd = EndBlock();
+                State.bSaveConfig = nEnd >= 0;
+                State.nNumberSh = m_Typ == TypeDeviceGM.GMV2Grand ? (int)AdressSh.TactisKeyPeremGrand1 : (int)AdressSh.WithSetting;
+                State.lShowRecord = 0;
+                bOk = State.bSaveConfig;
+                while (bOk && State.nNumberSh != nEnd)
+                {
+                    int nBlock = State.nNumberSh;
+                    byte[] byArray = NewRequest((byte)MSG_Standart.MSG_CONFIG_SAVE, new byte[17]);
+                    byArray[6] = (byte)nBlock;
+                    SetBlock(byArray, nBlock);
+                    bOk = Request(byArray, m_Typ) != null && State.nNumberSh != nBlock;
+                }
+            }
+            catch (Exception ex)
+            {
+                CError.WriteErrorFile(ex, true);
+                bOk = false;
+            }
+            State.bSaveConfig = false;
+            return bOk;
+        }
+
+        /// <summary>
+        /// Блок n для записи: те поля [7..22], что DATA разбирает, читая этот блок, - из таблиц и модели прибора через
+        /// кодировщики ReadData (GetCodeType*, GetGodeBEEPAndBLK, GetSettngSMS, GetKanal, ConvertLimitTextToByte); прочие байты 0
+        /// </summary>
+        private void SetBlock(byte[] by, int n)
+        {
+            List<DataGridView> Grid = m_ListDataGrid;
+            bool bGM = m_Typ == TypeDeviceGM.GMV2Grand, bPU = m_Typ == TypeDeviceGM.GMV2_PU, bMAG = m_Typ == TypeDeviceGM.GMV2Mag;
+            if (bGM && n < 30) // тактика ШС (SetTactisInDataGrid)
+            {
+                DataGridView Sh = Grid[2];
+                TypeShDevice Type = m_infoData.GetTypeSH(n);
+                by[7] = (byte)m_infoData.GetCodeTypeSH(n);
+                if (Type == TypeShDevice.m_Protective)
+                {
+                    Bits(by, 9, Sh, n, 5, 8);
+                    by[10] = (byte)Num(Sh, 19, n);
+                    by[11] = (byte)Num(Sh, 20, n);
+                    by[12] = (byte)(Num(Sh, 21, n) / 10);
+                }
+                else if (Type == TypeShDevice.m_Firefighter)
+                {
+                    by[9] = (byte)((Bit(Sh, 11, n) ? 0x40 : 0) | (Bit(Sh, 13, n) ? 1 : 0));
+                }
+                else if (Type == TypeShDevice.m_Technological)
+                {
+                    Bits(by, 9, Sh, n, 14, 1);
+                }
+                by[14] = (byte)m_infoData.GetCodeTypeBeep(n);
+            }
+            else if (bGM && n >= (int)AdressSh.RegimePU_0 && n < 36) // группы
+            {
+                Bits(by, 11, Grid[3], n - (int)AdressSh.RegimePU_0, 0, 32);
+            }
+            else if (n == (int)AdressSh.WithSetting) // количество ШС, ключей, реле
+            {
+                by[7] = (byte)(bGM ? m_infoCountData[State.m_Row125] : 0);
+                by[10] = (byte)(m_infoCountData[State.countKey] - 4);
+                by[11] = (byte)m_infoCountData[State.m_RowPU];
+                by[12] = (byte)(bMAG ? 0 : m_infoCountData[State.m_RowRelay]);
+            }
+            else if (bGM && n == (int)AdressSh.TimeEventRele1)
+            {
+                by[7] = (byte)(Num(Grid[8], 0, 0) / 100);
+                by[8] = (byte)(Num(Grid[8], 0, 1) / 100);
+            }
+            else if (n >= (int)AdressSh.TactisKey1 && n < (int)AdressSh.TactisRelayPeremGrand1) // ключи (SetTactisKeyInDataGrid)
+            {
+                DataGridView Key = Grid[bMAG ? 4 : 5];
+                int nRow = bPU ? State.usOffsetForShKeyPU : bMAG ? State.usOffsetForShKeyMAG : State.usOffsetForShKeyGM;
+                by[7] = (byte)m_infoData.GetCodeTypeKey(n - (int)AdressSh.TactisKey1);
+                by[10] = (byte)(!bMAG && Bit(Key, nRow - 1, n - (int)AdressSh.TactisKey1) ? 1 : 0);
+                Bits(by, 11, Key, n - (int)AdressSh.TactisKey1, nRow, bPU ? 8 : 32);
+            }
+            else if (n >= (int)AdressSh.TactisRelayPeremGrand1 && n < 113) // реле (SetTactisRelayInDataGrid)
+            {
+                DataGridView Relay = Grid[bMAG ? 3 : 4];
+                int nIndex = n - (int)AdressSh.TactisRelayPeremGrand1, nRow = bPU ? 7 : 8;
+                by[7] = (byte)m_infoData.GetCodeTypeRelay(nIndex);
+                by[8] = (byte)Num(Relay, nRow + 1, nIndex);
+                by[9] = (byte)Num(Relay, nRow + 2, nIndex);
+                by[10] = (byte)(!bMAG && Bit(Relay, nRow, nIndex) ? 1 : 0);
+                Bits(by, 11, Relay, nIndex, bPU ? 10 : bMAG ? State.usOffsetForShReleayMAG : State.usOffsetForShReleayGM, bPU ? 8 : 32);
+            }
+            else if (n == (int)AdressSh.Window)
+            {
+                by[7] = (byte)Num(Grid[0], 0, bGM ? 2 : 0);
+            }
+            else if (n >= (int)AdressSh.Times && n < (bPU ? 149 : 192)) // устройства в линии (SetSystemInDataGrid)
+            {
+                int nLine = n < 160 ? n - (int)AdressSh.Times : n - 162;
+                if (bGM)
+                {
+                    by[7] = (byte)m_infoData.GetCodeTypeDeviceInputLine(nLine);
+                }
+                else if (bPU)
+                {
+                    nLine = n == 148 ? 0 : n < 137 ? n - 127 : n - 128;
+                    by[7] = (byte)m_infoData.GetCodeTypeDeviceInputLinePU(nLine);
+                    by[8] = (byte)m_infoData.GetCodeSubTypeDeviceInputLinePU(nLine);
+                }
+                else
+                {
+                    by[7] = (byte)m_infoData.GetCodeTypeDeviceLineMAG(nLine, n < 160 ? TypeMAGLine.eOutLine : TypeMAGLine.eInLine);
+                    if (by[7] == 0 || by[7] == 1 || by[7] == 14)
+                    {
+                        by[19] = (byte)m_infoData.GetGodeBEEPAndBLK(nLine);
+                    }
+                }
+                if (!bPU && by[7] == (bGM ? 6 : 8)) // ШС клавиатуры
+                {
+                    Bits(by, 11, Grid[bGM ? 9 : 6], nLine, 0, 32);
+                }
+                else if (bGM && by[7] == 11) // ШС порта доступа
+                {
+                    Bits(by, 11, Grid[7], nLine - 1, 8, 32);
+                }
+            }
+            else if (n >= (int)AdressSh.TelNumber1 && n < (int)AdressSh.ParameterSMS1) // номер телефона (GetNumberTelefon)
+            {
+                SetText(by, 9, Convert.ToString(Grid[bGM ? 10 : 7].Rows[0].Cells[n - (int)AdressSh.TelNumber1].Value), 11);
+            }
+            else if (n >= (int)AdressSh.ParameterSMS1 && n < (int)AdressSh.ExeParameterRead) // параметры автодозвона (SetParameterSMSInDataGrid)
+            {
+                DataGridView Sms = Grid[bGM ? 10 : 7];
+                int nCol = n - (int)AdressSh.ParameterSMS1;
+                if (Sms.Rows[0].Cells[nCol].Value is TelefonEditControl.Telefon)
+                {
+                    by[7] = Convert.ToByte(m_infoData.GetSettngSMS(TypeDeviceGM.GMV2Grand, Sms, 35, nCol), 2);
+                    by[8] = Convert.ToByte(m_infoData.GetKanal(m_Typ, Sms, 1, nCol), 2);
+                    Bits(by, 11, Sms, nCol, 5, 30);
+                    Bits(by, 15, Sms, nCol, 42, 32);
+                }
+            }
+            else if (n == (int)AdressSh.ExeParameterRead) // [7..8] число, текст с [9] (SetExeParameterSMSInDataGrid)
+            {
+                DataGridView Text = Grid[bGM ? 11 : 8];
+                ItemsLog Limit = m_infoData.ConvertLimitTextToByte(Convert.ToString(Text.Rows[1].Cells[0].Value));
+                by[7] = (byte)Limit.low;
+                by[8] = (byte)Limit.higt;
+                SetText(by, 9, Convert.ToString(Text.Rows[0].Cells[0].Value).PadRight(11).Substring(2), 9);
+            }
+            else if (n >= (int)AdressSh.ControlMessageMinus) // тексты сообщений (SetDeccriptionSMSInDataGrid)
+            {
+                SetText(by, 7, Convert.ToString(Grid[bGM ? 11 : 8].Rows[n - 215].Cells[0].Value), 11);
+            }
+        }
+
+        /// <summary> Флажок таблицы </summary>
+        private static bool Bit(DataGridView Grid, int nRow, int nCol)
+        {
+            return Convert.ToString(Grid.Rows[nRow].Cells[nCol].Value) == bool.TrueString;
+        }
+
+        /// <summary> Число таблицы (пусто - 0) </summary>
+        private static int Num(DataGridView Grid, int nRow, int nCol)
+        {
+            int n;
+            int.TryParse(Convert.ToString(Grid.Rows[nRow].Cells[nCol].Value), out n);
+            return n;
+        }
+
+        /// <summary> Флажки строк nRow.. колонки nCol (сколько их есть, до nCount) - биты байтов с by[nAt], младший первым </summary>
+        private static void Bits(byte[] by, int nAt, DataGridView Grid, int nCol, int nRow, int nCount)
+        {
+            for (int i = 0; i < nCount && nRow + i < Grid.RowCount; i++)
+            {
+                if (Bit(Grid, nRow + i, nCol))
+                {
+                    by[nAt + i / 8] |= (byte)(1 << (i % 8));
+                }
+            }
+        }
+
+        /// <summary> Текст в cp1251 с by[nAt], не длиннее nCount; пробелы в конце - нули, как их читает GetStrMessage </summary>
+        private static void SetText(byte[] by, int nAt, string str, int nCount)
+        {
+            byte[] byText = System.Text.Encoding.GetEncoding(1251).GetBytes(str.TrimEnd());
+            Array.Copy(byText, 0, by, nAt, Math.Min(byText.Length, nCount));
         }
 
         /// <summary>

@@ -15,8 +15,9 @@
 #                before it, least significant byte first), then 46 (0x2E) -> 11+n bytes.
 #
 # Answer file: one mapping per line   request-pattern => answer
-#   request-pattern: bytes in hex; `??` any byte; `CRC` the valid check of the bytes
-#                    before it; a final `*` any rest (else the length must match).
+#   request-pattern: bytes in hex; `??` any byte; `XX-YY` any byte from XX to YY; `CRC` the
+#                    valid check of the bytes before it; a final `*` any rest (else the length
+#                    must match).
 #   answer:          bytes in hex; `CRC` computed here (1 byte for 0xAA frames,
 #                    4 bytes for GM125 frames) over the answer bytes before it;
 #                    `LEN` the length field (1 byte [4] for 0xAA, 2 bytes [4][5] for GM125);
@@ -79,6 +80,8 @@ def parse_pattern(text):
             items.append(None)
         elif u in ('CRC', '*'):
             items.append(u)
+        elif '-' in t:
+            items.append(tuple(int(x, 16) for x in t.split('-')))
         else:
             items.append(int(t, 16))
     return items
@@ -101,7 +104,10 @@ def match(pattern, req):
             continue
         if i >= len(req):
             return False
-        if p is not None and req[i] != p:
+        if isinstance(p, tuple):
+            if not p[0] <= req[i] <= p[1]:
+                return False
+        elif p is not None and req[i] != p:
             return False
         i += 1
     return i == len(req)

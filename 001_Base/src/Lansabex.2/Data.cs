@@ -309,7 +309,7 @@ namespace Base
 
             string ResultState = "0000" + StateBLK + StateBEEP;
 
-            return Convert.ToInt32(ResultState, 10);
+            return Convert.ToInt32(ResultState, 2);
         }
         private int CorectIndex(byte index)
         {

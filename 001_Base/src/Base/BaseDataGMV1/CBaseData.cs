@@ -392,7 +392,7 @@ namespace Base
 
     public int GetCodeTypeDeviceInputLinePU(int index)
     {
-      if (GetTypeDeviceInputLinePU(index) == TypeDeviceInputLineGMPU.eNotUsed)
+      if (GetTypeDeviceInputLinePU(index) == TypeDeviceInputLineGMPU.eKeyBoard) // 7 - блок клавиатуры, как его читает SetSystemInDataGrid
         return 7;
       else if (GetTypeDeviceInputLinePU(index) == TypeDeviceInputLineGMPU.eRelay)
         return 9;
@@ -416,7 +416,7 @@ namespace Base
     {
       if (Line == TypeMAGLine.eOutLine)
       {
-        if (GetTypeDeviceInputOutLineMAG(index) == TypeDeviceInputLineGMMAG.eNotUsed)
+        if (GetTypeDeviceInputOutLineMAG(index) == TypeDeviceInputLineGMMAG.eMag) // 8 - ведущий, как его читает SetSystemInDataGrid; не используется - 255
           return 8;
         else if (GetTypeDeviceInputOutLineMAG(index) == TypeDeviceInputLineGMMAG.eKeyBoard)
           return 8;
