@@ -207,7 +207,7 @@ namespace Base
             else if (n >= (int)AdressSh.TactisRelayPeremGrand1 && n < 113) // реле (SetTactisRelayInDataGrid)
             {
                 DataGridView Relay = Grid[bMAG ? 3 : 4];
-                int nIndex = n - (int)AdressSh.TactisRelayPeremGrand1, nRow = bPU ? 7 : 8;
+                int nIndex = n - (int)AdressSh.TactisRelayPeremGrand1, nRow = bPU ? 7 : bMAG ? 9 : 8;
                 by[7] = (byte)m_infoData.GetCodeTypeRelay(nIndex);
                 by[8] = (byte)Num(Relay, nRow + 1, nIndex);
                 by[9] = (byte)Num(Relay, nRow + 2, nIndex);

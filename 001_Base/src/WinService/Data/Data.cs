@@ -387,6 +387,8 @@ namespace Base
                 index = 7;
                 if (Type == TypeDeviceGM.GMV2Mag || Type == TypeDeviceGM.GMV2Grand)   //ДИП-34А  Грант
                     index = 8;
+                if (Type == TypeDeviceGM.GMV2Mag)   //ДИП-34А: 9 строк типов, задержка и время - строки 10, 11 (UpdateSettingRelayMAG), зоны с 12
+                    index = 9;
 
                 for (i = 1; i < 3; i++)   //--"Задержка"   "Включен"
                 {
