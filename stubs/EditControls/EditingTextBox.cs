@@ -1,8 +1,10 @@
 // Общая основа для TelefontEdit, PassportEdit и HsEdit: поле ввода, которое DataGridView
 // может показывать как свой элемент редактирования (IDataGridViewEditingControl);
-// NumberValue - общая основа значений ячеек Telefon и Passport.
+// NumberValue - общая основа значений ячеек Telefon и Passport; EditCell - ячейка DataGridView,
+// которую правит такой элемент и в которой введённый текст становится значением (Telefon, Passport, HS).
 // Замена части библиотек производителя TelefonEditControl, PassportEditControl, HSEditControl.
 using System;
+using System.ComponentModel;
 using System.Windows.Forms;
 
 namespace EditControls
@@ -22,8 +24,30 @@ namespace EditControls
         }
     }
 
-    public class EditingTextBox : TextBox, IDataGridViewEditingControl
+    public class EditCell<TEdit> : DataGridViewTextBoxCell where TEdit : EditingTextBox, new()
     {
+        public override Type EditType { get { return typeof(TEdit); } }
+
+        // Правит TEdit, созданный по EditType (базовая ячейка поставила бы свой TextBox)
+        public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
+        {
+            IDataGridViewEditingControl edit = (IDataGridViewEditingControl)DataGridView.EditingControl;
+            edit.ApplyCellStyleToEditingControl(dataGridViewCellStyle);
+            edit.EditingControlFormattedValue = initialFormattedValue;
+        }
+
+        public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle,
+            TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter)
+        {
+            return new TEdit().NewValue(formattedValue as string ?? string.Empty);
+        }
+    }
+
+    public abstract class EditingTextBox : TextBox, IDataGridViewEditingControl
+    {
+        // Значение ячейки из введённого текста
+        public abstract object NewValue(string str);
+
         public DataGridView EditingControlDataGridView { get; set; }
         public int EditingControlRowIndex { get; set; }
         public bool EditingControlValueChanged { get; set; }

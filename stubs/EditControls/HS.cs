@@ -1,5 +1,6 @@
 // Замена библиотеки производителя HSEditControl: 24 признака шлейфов (ШС) номера телефона
 // в ячейке таблицы (HS) и элемент их показа при редактировании (HsEdit).
+using System;
 using System.Collections.Generic;
 using EditControls;
 
@@ -8,7 +9,7 @@ namespace HSEditControl
     public class HS
     {
         // признаки ШС 1..24 ("true"/"false"), как их дали
-        private readonly string[] m_strNumber = new string[24];
+        internal readonly string[] m_strNumber = new string[24];
 
         public HS(string strNumber, string strNumber1, string strNumber2, string strNumber3,
                   string strNumber4, string strNumber5, string strNumber6, string strNumber7,
@@ -67,6 +68,20 @@ namespace HSEditControl
         public void SetupControls(HS h)
         {
             SetupText(h.ToString());
+        }
+
+        // "1, 5, 24" - отмечены ШС 1, 5 и 24
+        public override object NewValue(string str)
+        {
+            HS h = new HS("false", "false", "false", "false", "false", "false", "false", "false", "false", "false", "false", "false",
+                          "false", "false", "false", "false", "false", "false", "false", "false", "false", "false", "false", "false");
+            foreach (string strSh in str.Split(new char[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries)) {
+                int n;
+                if (int.TryParse(strSh, out n) && (n >= 1) && (n <= 24)) {
+                    h.m_strNumber[n - 1] = "true";
+                }
+            }
+            return h;
         }
     }
 }

@@ -17,5 +17,10 @@ namespace PassportEditControl
         {
             SetupText(pass.Number);
         }
+
+        public override object NewValue(string str)
+        {
+            return new Passport(str);
+        }
     }
 }

@@ -17,5 +17,10 @@ namespace TelefonEditControl
         {
             SetupText(tel.Number);
         }
+
+        public override object NewValue(string str)
+        {
+            return new Telefon(str);
+        }
     }
 }

@@ -539,7 +539,7 @@ namespace Base
         {
             try
             {
-                if (NewData.GetTypeSH(index) == TypeShDevice.m_Security)
+                if (NewData.GetTypeSH(index) == TypeShDevice.m_Protective)
                 {
                     return "Охранный";
                 }
@@ -572,7 +572,7 @@ namespace Base
         }
 		public TypeZoneSecurityOrFireGM125 GetTypeZoneForRelay(int index)
 		{
-			if(NewData.GetTypeRelay(index) == TypeRelayDevice.m_Security || NewData.GetTypeRelay(index) == TypeRelayDevice.m_ProtectiveAlarm)
+			if(NewData.GetTypeRelay(index) == TypeRelayDevice.m_Protective || NewData.GetTypeRelay(index) == TypeRelayDevice.m_ProtectiveAlarm)
 			{
 				return TypeZoneSecurityOrFireGM125.eSecurity;
 			}
@@ -606,7 +606,7 @@ namespace Base
                 {
                     return 2;
                 }
-                else if (NewData.GetTypeRelay(index) == TypeRelayDevice.m_Security)
+                else if (NewData.GetTypeRelay(index) == TypeRelayDevice.m_Protective)
                 {
                     return 3;
                 }
@@ -633,7 +633,7 @@ namespace Base
                 {
                     return 9;
                 }
-                else if (NewData.GetTypeRelay(index) == TypeRelayDevice.m_Security)
+                else if (NewData.GetTypeRelay(index) == TypeRelayDevice.m_Protective)
                 {
                     return 10;
                 }
@@ -681,7 +681,7 @@ namespace Base
                 {
                     value = 4;
                 }
-                else if(NewData.GetTypeRelay(nIndex) == TypeRelayDevice.m_Security)
+                else if(NewData.GetTypeRelay(nIndex) == TypeRelayDevice.m_Protective)
                 {
                     value = 2;
                 }
@@ -974,7 +974,7 @@ namespace Base
             {
                 value = 7;
             }
-            else if(NewData.GetTypeBLK(nIndex) == TypeBLK.m_Firefighter)
+            else if(NewData.GetTypeBLK(nIndex) == TypeBLK.m_Fire)
             {
                 value = 6;
             }
@@ -998,7 +998,7 @@ namespace Base
                 {
                     return DescriptonDevice.NameBlockDevice[1];
                 }
-                else if (NewData.GetTypeBLK(index) == TypeBLK.m_Firefighter)
+                else if (NewData.GetTypeBLK(index) == TypeBLK.m_Fire)
                 {
                     return DescriptonDevice.NameBlockDevice[2];
                 }
@@ -2713,7 +2713,7 @@ namespace Base
 
                         if (Type == TypeDeviceGM.GMV2Mag)
                         {
-                            if (GetTypeRelay(i + Offset) == TypeRelayDevice.m_Security)
+                            if (GetTypeRelay(i + Offset) == TypeRelayDevice.m_Protective)
                             {
                                 value = 2;
                             }
@@ -2748,7 +2748,7 @@ namespace Base
                         }
                         else if(Type == TypeDeviceGM.GMV2Grand)
                         {
-                            if (GetTypeRelay(i) == TypeRelayDevice.m_Security)
+                            if (GetTypeRelay(i) == TypeRelayDevice.m_Protective)
                             {
                                 value = 2;
                             }
@@ -2775,7 +2775,7 @@ namespace Base
                         }
                         else
                         {
-                            if (GetTypeRelay(i) == TypeRelayDevice.m_Security || GetTypeRelay(i) == TypeRelayDevice.m_Attention)
+                            if (GetTypeRelay(i) == TypeRelayDevice.m_Protective || GetTypeRelay(i) == TypeRelayDevice.m_Attention)
                             {
                                 value = 2;
                             }

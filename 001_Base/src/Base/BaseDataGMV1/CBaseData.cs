@@ -211,7 +211,7 @@ namespace Base
     {
       try
       {
-        if (GetTypeSH(index) == TypeShDevice.m_Security)
+        if (GetTypeSH(index) == TypeShDevice.m_Protective)
           return "ОХРАН";
         else if (GetTypeSH(index) == TypeShDevice.m_Firefighter)
           return "ПОЖАР";
@@ -392,7 +392,7 @@ namespace Base
 
     public int GetCodeTypeDeviceInputLinePU(int index)
     {
-      if (GetTypeDeviceInputLinePU(index) == TypeDeviceInputLineGMPU.eNotUsed)
+      if (GetTypeDeviceInputLinePU(index) == TypeDeviceInputLineGMPU.eNotUse)
         return 7;
       else if (GetTypeDeviceInputLinePU(index) == TypeDeviceInputLineGMPU.eRelay)
         return 9;
@@ -416,7 +416,7 @@ namespace Base
     {
       if (Line == TypeMAGLine.eOutLine)
       {
-        if (GetTypeDeviceInputOutLineMAG(index) == TypeDeviceInputLineGMMAG.eNotUsed)
+        if (GetTypeDeviceInputOutLineMAG(index) == TypeDeviceInputLineGMMAG.eNotUse)
           return 8;
         else if (GetTypeDeviceInputOutLineMAG(index) == TypeDeviceInputLineGMMAG.eKeyBoard)
           return 8;

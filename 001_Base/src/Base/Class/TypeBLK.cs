@@ -5,6 +5,5 @@ namespace Base
         m_Yes = 0,
         m_No = 1,
         m_Fire = 2,
-        m_Firefighter = m_Fire,
     }
 }

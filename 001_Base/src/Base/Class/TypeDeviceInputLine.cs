@@ -20,7 +20,6 @@ namespace Base
         eRelay = 6,
         eGSMModule = 7, // gsm модуль
         eNotUse = 8,
-        eNotUsed = eNotUse,
     }
 
     public enum TypeDeviceInputLineGMPU
@@ -35,7 +34,6 @@ namespace Base
         eRelay = 7,
         eGSMModule = 8, // gsm модуль
         eNotUse = 9,
-        eNotUsed = eNotUse,
     }
 
     public enum TypeDeviceInputLineGMV2

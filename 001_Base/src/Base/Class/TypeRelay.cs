@@ -12,6 +12,5 @@ namespace Base
         m_Start = 7,
         m_Starting = 8,
         m_Not_used = 9,
-        m_Security = m_Protective,
     }
 }

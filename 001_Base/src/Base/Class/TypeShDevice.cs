@@ -6,7 +6,5 @@ namespace Base
         m_Firefighter = 1,
         m_Technological = 2,
         m_Not_used = 3,
-        m_Security = m_Protective, // Охранный
-        m_Ausstattung = m_Protective,
     }
 }

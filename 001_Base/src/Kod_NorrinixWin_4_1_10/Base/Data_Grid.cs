@@ -10,7 +10,7 @@ namespace Base
         {
             try
             {
-                if (this.GetTypeSH(index) == TypeShDevice.m_Ausstattung)
+                if (this.GetTypeSH(index) == TypeShDevice.m_Protective)
                 {
                     return "Охранный";
                 }

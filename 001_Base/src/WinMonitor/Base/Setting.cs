@@ -1039,6 +1039,8 @@ namespace Base
                             ini.WriteString(strSection, strPar, strValue);
                         }
                     }
+
+                    CSys.DialogForm(dlgP, DialogStatusClose, "", null, null, null);
                 } else {
                     MessageBox.Show("Неизвестный тип программы", "", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
@@ -2064,11 +2066,11 @@ namespace Base
                     }
                     DescriptionTypDevice descriptionTypDevice = new DescriptionTypDevice();
                     ListView = ListDataGrid[1];
-                    for (iCount = 0; iCount < 29; iCount++) {
-                        strSection = "SensorInDevice" + iCount.ToString();
+                    for (iCount = 1; iCount < 30; iCount++) { // датчики блока iCount (колонка iCount) хранятся под индексом iCount - 1
+                        strSection = "SensorInDevice" + (iCount - 1).ToString();
                         dlgP.Update();
                         isPult = false;
-                        checks = infoData.GetChecksZoneSensor(iCount, out isPult);
+                        checks = infoData.GetChecksZoneSensor(iCount - 1, out isPult);
                         for (int i = 0; i < 125; i++) {
                             Count++;
                             systemInterfice.UpdateProgressBar(dlgP.progressBar1, Count);
