@@ -211,7 +211,7 @@ namespace Base
     {
       try
       {
-        if (GetTypeSH(index) == TypeShDevice.m_Security)
+        if (GetTypeSH(index) == TypeShDevice.m_Protective)
           return "ОХРАН";
         else if (GetTypeSH(index) == TypeShDevice.m_Firefighter)
           return "ПОЖАР";
