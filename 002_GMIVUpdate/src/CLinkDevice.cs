@@ -504,8 +504,13 @@ namespace Base
         /// </summary>
         private byte[] Exchange(byte[] byRequest)
         {
-            m_Port.Write(byRequest, 0, byRequest.Length);
-            m_Port.Flush();
+            try
+            {
+                m_Port.Write(byRequest, 0, byRequest.Length);
+                m_Port.Flush();
+            }
+            catch (TimeoutException) { return null; } // линия не принимает (прибор отключен) - как нет ответа
+            catch (IOException) { return null; }
 
             bool b125 = m_Typ == TypeDeviceGM.GM125;
             byte[] byHead = new byte[b125 ? 6 : 5];
