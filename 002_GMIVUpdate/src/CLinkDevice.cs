@@ -180,9 +180,13 @@ namespace Base
                 }
                 by[14] = (byte)m_infoData.GetCodeTypeBeep(n);
             }
-            else if (bGM && n >= (int)AdressSh.RegimePU_0 && n < 36) // группы
+            else if (bGM && n >= (int)AdressSh.RegimePU_0 && n < 36) // группы: ШС группы State.nNumberSh - 32, по байту (CheckGroup)
             {
-                Bits(by, 11, Grid[3], n - (int)AdressSh.RegimePU_0, 0, 32);
+                int nCount = 0;
+                for (int i = 0; i < 4; i++)
+                {
+                    by[11 + i] = Convert.ToByte(m_infoData.CheckGroup(Grid[3], i + 1, ref nCount), 2);
+                }
             }
             else if (n == (int)AdressSh.WithSetting) // количество ШС, ключей, реле
             {
