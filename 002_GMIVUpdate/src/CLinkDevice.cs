@@ -254,7 +254,11 @@ namespace Base
             }
             else if (n >= (int)AdressSh.TelNumber1 && n < (int)AdressSh.ParameterSMS1) // номер телефона (GetNumberTelefon)
             {
-                SetText(by, 9, Convert.ToString(Grid[bGM ? 10 : 7].Rows[0].Cells[n - (int)AdressSh.TelNumber1].Value), 11);
+                object Number = Grid[bGM ? 10 : 7].Rows[0].Cells[n - (int)AdressSh.TelNumber1].Value;
+                if (Number is TelefonEditControl.Telefon) // без номера - нули, как прибор его отдает
+                {
+                    SetText(by, 9, Convert.ToString(Number), 11);
+                }
             }
             else if (n >= (int)AdressSh.ParameterSMS1 && n < (int)AdressSh.ExeParameterRead) // параметры автодозвона (SetParameterSMSInDataGrid)
             {
