@@ -54,6 +54,8 @@ namespace Base
 
         public void ReadTextFile(ref List<DataFromFile> Data)
         {
+            if (m_User != TypeProgramm.m_Developer && m_bSetTypeDeveloper == false)
+                return;
             read_text = new StreamReader(m_strFile);
             string line = string.Empty;
             int i, j;
@@ -75,7 +77,7 @@ namespace Base
                     else if (line.Contains("VersionSoft:"))
                     {
                         line = line.Replace("<VersionSoft:", "");
-                        line = line.Replace(">", "");
+                        line = line.Replace(">", "").Trim();
                         i = line.IndexOf(".");
                         if (i < 0)
                         {
@@ -89,7 +91,7 @@ namespace Base
                     else if (line.Contains("VersionPCB"))
                     {
                         line = line.Replace("<VersionPCB:", "");
-                        line = line.Replace(">", "");
+                        line = line.Replace(">", "").Trim();
                         j = line.IndexOf(".");
                         if (j < 0)
                         {

@@ -187,7 +187,7 @@ namespace Base
         }
         public static int GetHwndProgramm()
         {
-            return Convert.ToInt32(strHwndProgramm);
+            return Convert.ToInt32(String.IsNullOrEmpty(strHwndProgramm) ? "0" : strHwndProgramm);
         }
         public static void SetVersionProgramm(string strName)
         {

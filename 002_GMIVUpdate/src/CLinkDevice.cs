@@ -105,6 +105,8 @@ namespace Base
             catch (Exception ex)
             {
                 CError.WriteErrorFile(ex, true);
+                bOk = State.bLoadConfig = State.bLoadKeyTM = false; // чтение прервано: DATA больше не ждет блоков и ключей
+                State.offsetForSaveKey = 0;
             }
             return bOk;
         }
@@ -385,6 +387,7 @@ namespace Base
             catch (Exception ex)
             {
                 CError.WriteErrorFile(ex, true);
+                bOk = State.bReadLog = false; // журнал прочитан не весь
             }
             return bOk;
         }
@@ -508,7 +511,7 @@ namespace Base
         /// <summary>
         /// Отправка и прием ответа в рамке кода: AA [1] [2] [3] [4]=n, n байт, CRC - 6 + n байт;
         /// БУИ-125: 50 [1] [2] [3] [4][5]=n, n байт, 4 байта суммы GetCrc125 (младший первым), 46 - 11 + n байт.
-        /// Сумма считается по всем байтам до нее: сам GetCrc125 берет длину как [4] + [5], что верно лишь для длины меньше 256
+        /// Сумма считается по всем байтам до нее, как в GetCrc125
         /// </summary>
         private byte[] Exchange(byte[] byRequest)
         {

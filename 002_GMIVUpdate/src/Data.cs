@@ -386,6 +386,8 @@ namespace Base
                     DateTime it = DateTime.Parse("01-01-1970 0:0:0");
                     bool bErrorFormat = false;
                     int iyd = HiLowToNumber(byArray, TypString.eChoseTimeDevice, ref bErrorFormat);
+                    if (bErrorFormat) // ответ без времени: дата не показывается
+                        return;
                     DateTime dt = it.AddSeconds(iyd);
 
                     DataForChange.Items[3].Text = dt.Day.ToString("00") + "." + dt.Month.ToString("00") + "." + dt.Year.ToString("00") + "  " + dt.TimeOfDay;
@@ -419,6 +421,8 @@ namespace Base
                     DateTime it = DateTime.Parse("01-01-1970 0:0:0");
                     bool bErrorFormat = false;
                     int iyd = HiLowToNumber(byArray, TypString.eChoseTimeDevice, ref bErrorFormat);
+                    if (bErrorFormat) // ответ без времени: дата не показывается
+                        return;
                     DateTime dt = it.AddSeconds(iyd);
 
                     DataForChange.Items[3].Text = dt.Day.ToString("00") + "." + dt.Month.ToString("00") + "." + dt.Year.ToString("00") + "  " + dt.TimeOfDay;

@@ -1,6 +1,5 @@
 /* Заменитель (stand-in) функций INI-файлов из Windows kernel32
- * (GetPrivateProfileString, GetPrivateProfileInt, WritePrivateProfileString,
- * WritePrivateProfileInt) для запуска под Mono: собирается в libkernel32.so рядом с exe,
+ * (GetPrivateProfileString, GetPrivateProfileInt, WritePrivateProfileString) для запуска под Mono: собирается в libkernel32.so рядом с exe,
  * [DllImport("kernel32")] в CIniFiles находит его. Поведение как в Windows: чтение даёт
  * значение ключа в секции, иначе значение по умолчанию; запись создаёт файл, секцию и ключ
  * или заменяет значение, остальные секции и ключи остаются как были. */
@@ -122,11 +121,4 @@ long WritePrivateProfileString(const char *section, const char *key, const char 
     fclose(f);
     free(s);
     return 1;
-}
-
-long WritePrivateProfileInt(const char *section, const char *key, int value, const char *path)
-{
-    char buf[32];
-    snprintf(buf, sizeof buf, "%d", value);
-    return WritePrivateProfileString(section, key, buf, path);
 }

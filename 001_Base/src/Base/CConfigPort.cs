@@ -103,10 +103,11 @@ namespace Base
                 {
                     Clear();
                     string str = "SELECT * FROM Win32_PnPEntity WHERE ConfigManagerErrorCode = 0";
-                    ManagementObjectSearcher res = new ManagementObjectSearcher(str);
-                    foreach (ManagementObject o in res.Get())
+                    using (ManagementObjectSearcher res = new ManagementObjectSearcher(str))
+                    using (ManagementObjectCollection Collection = res.Get())
+                    foreach (ManagementObject o in Collection)
                     {
-                        if (o["Caption"].ToString().Contains("COM")) //пропуск строк без Ком порта
+                        if (Convert.ToString(o["Caption"]).Contains("COM")) //пропуск строк без Ком порта
                         {
                             InfoCom.strCaption = o["Caption"].ToString();
                             InfoCom.strDescription = o["Description"].ToString();

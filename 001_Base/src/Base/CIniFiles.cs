@@ -63,7 +63,7 @@ namespace Base
         // Метод, записывающий целочисленное значение в Ini-файл
         public void WriteInt(string Section, string Key, int Value)
         {
-            WritePrivateProfileInt(Section, Key, Value, File);
+            WritePrivateProfileString(Section, Key, Value.ToString(), File);
         }
 
         #endregion

@@ -1,3 +1,4 @@
+using System;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -14,10 +15,15 @@ namespace Base
                 DialogMutex = Mutex.OpenExisting(strNameMutex);
                 bm_OpenDialog = true;
             }
+            catch (UnauthorizedAccessException)
+            {
+                bm_OpenDialog = true; // мьютекс есть, но без прав на него: его держит экземпляр другого пользователя
+            }
             catch
             {
-                DialogMutex = new Mutex(true, strNameMutex);
-                bm_OpenDialog = false;
+                bool bCreatedNew;
+                DialogMutex = new Mutex(true, strNameMutex, out bCreatedNew);
+                bm_OpenDialog = !bCreatedNew; // создан другим экземпляром между проверкой и созданием
             }
         }
 

@@ -126,7 +126,8 @@ namespace Base
                 labelChange.Invoke(TextSet, new object[] { labelChange, value, Typ, ProgressBar1 });
 				return;				
 			}
-			labelChange.Font = new Font(labelChange.Font, FontStyle.Bold | FontStyle.Underline);
+			if (!labelChange.Font.Bold || !labelChange.Font.Underline)
+				labelChange.Font = new Font(labelChange.Font, FontStyle.Bold | FontStyle.Underline);
 			if (Typ == TypWindows.eLoadLogMAG)
 			{
 				labelChange.Text = "Прочитано " + value + " из 7499";
@@ -168,7 +169,12 @@ namespace Base
 		}
         public bool GetData125(byte[] byArray, TypeDeviceGM Typ, List<DataGridView> ListDataGrid = null, List<int> infoCountData = null)
         {          
-            CrcToLong125(byArray);
+            byte[] byCrc = (byte[])byArray.Clone();
+            GetCrc125(ref byCrc, byArray.Length - 2);
+            if (CrcToLong125(byArray) != CrcToLong125(byCrc))
+            {
+                return false;
+            }
             NewData.DATA(byArray,Typ,ListDataGrid,infoCountData);
             return true;
         }
@@ -194,7 +200,7 @@ namespace Base
 
         public void GetCrc125(ref byte[] byArray,int nIndexCrc)
         {
-            int df = byArray[4] + byArray[5];
+            int df = byArray[4] * 256 + byArray[5];
             Int64 sum = 0;
             for (int i = 0; i < df + 6; i++)
             {
@@ -318,7 +324,7 @@ namespace Base
             string medium = null;
             string high = null;
             string out_str = null;
-            string str = Convert.ToString(number, 2);
+            string str = Convert.ToString(number, 2).PadLeft(8, '0');
         
             try
             {
@@ -389,7 +395,7 @@ namespace Base
                 medium = Convert.ToString(nMedium, 2);
                 high = Convert.ToString(nHigh, 2);
 
-                out_str = high + medium + low;
+                out_str = high + medium.PadLeft(2, '0') + low.PadLeft(4, '0');
             }
 			catch (Exception ex)
 			{
@@ -441,7 +447,7 @@ namespace Base
         public int GetSizePaket(ItemsLog item)
         {
             string high = Convert.ToString(item.higt,2);
-            string low = Convert.ToString(item.low, 2);
+            string low = Convert.ToString(item.low, 2).PadLeft(8, '0');
             string out_str = null;
 
             int nout_str = 0;
@@ -464,7 +470,7 @@ namespace Base
             {
                 for (int i = byArray.Length - 2; i > byArray.Length - 6; i-- )
                 {
-                    bit_str += Convert.ToString(byArray[i], 2);
+                    bit_str += Convert.ToString(byArray[i], 2).PadLeft(8, '0');
                 }
                 CrcLong = Convert.ToInt64(bit_str, 2);
             }
@@ -2618,6 +2624,7 @@ namespace Base
             catch (Exception ex)
             {
 				CError.WriteErrorFile(ex, true);
+                return false;
             }
             return true;
 
@@ -2659,6 +2666,7 @@ namespace Base
             catch (Exception ex)
             {
 				CError.WriteErrorFile(ex, true);
+                return false;
             }
             return true;
         }

@@ -72,7 +72,7 @@ namespace BaseWinForm
                 {
                     Font Font = new Font("Microsoft Sans Serif", (float)11);
 
-                    Text1.Font = Font;
+                    if (Font.Equals(Text1.Font)) Font.Dispose(); else Text1.Font = Font;
                     Text1.Text = str;
                     Text1.Top = 40;
                     Text1.Left = 5;

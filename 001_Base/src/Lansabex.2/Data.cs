@@ -269,7 +269,7 @@ namespace Base
             {
                 nValBLK = 1;
             }
-            else if (BLK == TypeBLK.m_Fire)
+            else if (BLK == TypeBLK.m_Yes)
             {
                 nValBLK = 2;
             }

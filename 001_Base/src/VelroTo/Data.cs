@@ -167,7 +167,7 @@ namespace Base
                         Key = null;
                 }
 
-                int CountRows = (Type == TypeDeviceGM.GMV2Grand) ? 10 : 15;
+                int CountRows = (Type == TypeDeviceGM.GMV2Grand) ? 12 : (Type == TypeDeviceGM.GMV2Mag ? 16 : 15);
                 for (int i = 0; i < CountRows; ++i)
                     dataGridView.Rows[i + 1].Cells[Index].Value = false;
 
@@ -208,7 +208,7 @@ namespace Base
                         if (Key != null)
                         {
                             Key.Key = TypeKeyDevice.m_Siren_5m;
-                            Key.nIndex = 3;
+                            Key.nIndex = Type == TypeDeviceGM.GMV2Mag ? 4 : 3;
                         }
                     }
                 }
@@ -511,9 +511,9 @@ namespace Base
                         if (Key != null)
                         {
                             if (Type == TypeDeviceGM.GMV2Mag)
-                                Key.CheckZone[i] = byArray[11] == 0 ? 1 : Convert.ToInt32(strTemp[15 - i].ToString());
+                                Key.CheckZone[i] = byArray[12] == 0 ? 1 : Convert.ToInt32(strTemp[15 - i].ToString());
                             else if (Type == TypeDeviceGM.GMV2Grand)
-                                Key.CheckZone[i] = byArray[11] == 0 ? 0 : Convert.ToInt32(strTemp[15 - i].ToString());
+                                Key.CheckZone[i] = byArray[12] == 0 ? 0 : Convert.ToInt32(strTemp[15 - i].ToString());
                         }
                     }
                     strTemp = showings(byArray[13]);
@@ -523,9 +523,9 @@ namespace Base
                         if (Key != null)
                         {
                             if (Type == TypeDeviceGM.GMV2Mag)
-                                Key.CheckZone[i] = byArray[11] == 0 ? 1 : Convert.ToInt32(strTemp[23 - i].ToString());
+                                Key.CheckZone[i] = byArray[13] == 0 ? 1 : Convert.ToInt32(strTemp[23 - i].ToString());
                             else if (Type == TypeDeviceGM.GMV2Grand)
-                                Key.CheckZone[i] = byArray[11] == 0 ? 0 : Convert.ToInt32(strTemp[23 - i].ToString());
+                                Key.CheckZone[i] = byArray[13] == 0 ? 0 : Convert.ToInt32(strTemp[23 - i].ToString());
                         }
                     }
                     strTemp = showings(byArray[14]);
@@ -539,9 +539,9 @@ namespace Base
                             if (Key != null)
                             {
                                 if (Type == TypeDeviceGM.GMV2Mag)
-                                    Key.CheckZone[i] = byArray[11] == 0 ? 1 : Convert.ToInt32(strTemp[31 - i].ToString());
+                                    Key.CheckZone[i] = byArray[14] == 0 ? 1 : Convert.ToInt32(strTemp[31 - i].ToString());
                                 else if (Type == TypeDeviceGM.GMV2Grand)
-                                    Key.CheckZone[i] = byArray[11] == 0 ? 0 : Convert.ToInt32(strTemp[31 - i].ToString());
+                                    Key.CheckZone[i] = byArray[14] == 0 ? 0 : Convert.ToInt32(strTemp[31 - i].ToString());
                             }
                         }
                     }
@@ -822,7 +822,7 @@ namespace Base
 				if (byArray[8] != 0)
 					strTemp += Convert.ToString(byArray[8], 2);
                 if (byArray[7] == 0)
-                    strTemp += "00";//устанавливаем эти 2 бита в 0
+                    strTemp += "00000000";//устанавливаем эти 8 бит в 0
                 else
                 {
                     for (int i = 0; i < 8 - Convert.ToString(byArray[7], 2).Length; ++i)

@@ -130,6 +130,7 @@ namespace Base
                 {
                     regKey = Registry.LocalMachine.CreateSubKey(m_strPathKey1, RegistryKeyPermissionCheck.ReadWriteSubTree);
                     regKey.SetValue("LatencyTimer", m_TimeDelay, RegistryValueKind.DWord);
+                    regKey.Close();
                     if (m_User != TypeProgramm.m_User)
                         CError.WriteProtocolFile(" Настройка порта " + m_NamePorta +  ": Время ожидания подключения к порту увеличено с " + m_loadString + "(мсек) до " + m_TimeDelay + " (мсек)");
                 }
@@ -137,6 +138,7 @@ namespace Base
                 {
                     regKey1 = Registry.LocalMachine.CreateSubKey(m_strPathKey2, RegistryKeyPermissionCheck.Default, rs);
                     regKey1.SetValue("LatencyTimer", m_TimeDelay, RegistryValueKind.DWord);
+                    regKey1.Close();
                     if (m_User != TypeProgramm.m_User)
                         CError.WriteProtocolFile(" Настройка порта " + m_NamePorta + ": Время ожидания подключения к порту увеличено с " + m_loadString1 + "(мсек) до " + m_TimeDelay + " (мсек)");
                 }
@@ -144,6 +146,7 @@ namespace Base
                 {
                     regKey2 = Registry.LocalMachine.CreateSubKey(m_strPathKey3, RegistryKeyPermissionCheck.ReadWriteSubTree, rs);
                     regKey2.SetValue("LatencyTimer", m_TimeDelay, RegistryValueKind.DWord);
+                    regKey2.Close();
                     if (m_User != TypeProgramm.m_User)
                         CError.WriteProtocolFile(" Настройка порта " + m_NamePorta + ": Время ожидания подключения к порту увеличено с " + m_loadString2 + "(мсек) до " + m_TimeDelay + " (мсек)");
                 }

@@ -66,10 +66,10 @@ namespace Base
         }
         else
         {
-          for (int i = 0; i < 240; i++)
+          for (int i = 0; i < 256; i++)
             ArrayPortRepitionKeyTm[i] = null;
           for (int i = 0; i < 8; i++)
-            for (int n = 0; n < 30; n++)
+            for (int n = 0; n < 32; n++)
               ArrayPortKeyTmIndex[i, n] = null;
         }
       }
@@ -241,7 +241,7 @@ namespace Base
       int nCount = 0;
       if (str == DescriptionTypDevice.NameRelayModule[3])
         return nCount;
-      int AddRM = str.IndexOf(str);
+      int AddRM = str.IndexOf("PM");
       if (AddRM < 0)
         return nCount;
       AddRM += 2;

@@ -1212,7 +1212,9 @@ namespace Base
                                 int line = 4;
                                 int color = 3;
 
-                                ListView.Rows[1].Cells[iCount].Value = false;
+                                for (int iLine = 1; iLine < 5; iLine++) {
+                                    ListView.Rows[iLine].Cells[iCount].Value = false;
+                                }
                                 if (strValue == "m_Protective") {
                                     line = 1;
                                     color = 0;
@@ -1482,7 +1484,7 @@ namespace Base
 
                             if (i == 0) {
                                 // Сбрасываем состояния ключей
-                                for (int ii = 1; ii < 11; ii++) {
+                                for (int ii = 1; ii < 13; ii++) {
                                     ListView.Rows[ii].Cells[iCount].Value = false;
                                 }
                                 TypeKeyDevice resultKey = TypeKeyDevice.m_Not_used;
@@ -3019,6 +3021,10 @@ namespace Base
                 }
             } catch (Exception e) {
                 CError.WriteErrorFile(e, true);
+                // чтение прервано: окно хода чтения закрывается
+                foreach (DlgProgress dlgOpen in new List<DlgProgress>(System.Linq.Enumerable.OfType<DlgProgress>(Application.OpenForms))) {
+                    dlgOpen.Close();
+                }
             }
         }
 

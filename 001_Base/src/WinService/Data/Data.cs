@@ -175,7 +175,7 @@ namespace Base
                 }
                 else
                 {
-                    for (i = 0; i < 6; i++)   //--6 столбцов для GM
+                    for (i = 0; i < (Type == TypeDeviceGM.GMV2Mag ? 9 : 6); i++)   //--6 строк типов (ДИП-34А - 9)
                     {
                         dataGridView.Rows[i + 1].Cells[nIndex].Value = false;   //--Сбросить. На главный экран
                     }
@@ -303,7 +303,7 @@ namespace Base
                         if (nItemRelayDevice != null)
                         {
                             nItemRelayDevice.Relay = TypeRelayDevice.m_Technological;
-                            nItemRelayDevice.nIndex = 3;
+                            nItemRelayDevice.nIndex = index;
                         }
                     }
                 }
@@ -313,7 +313,7 @@ namespace Base
 
                     index = 2;
                     if (Type == TypeDeviceGM.GMV2Mag)   //--ДИП-34А
-                        index = 10;
+                        index = 6;
                     else if (Type == TypeDeviceGM.GMV2Grand)   //--Грант
                         index = 5;
 

@@ -192,7 +192,7 @@ namespace Base
                     # region 7. Таблица типов релейных модулей,name = "ТИП РЕЛЕЙНОГО МОДУЛЯ"
 
                     int counter = 0, numbRel = 0;
-                    for (int temp = 0; temp < 90; temp++)
+                    for (int temp = 0; temp < 120; temp++)
                     {
                         counter++;
                         if (counter > 3) { counter = 0; continue; }
@@ -1200,11 +1200,11 @@ namespace Base
                                                     }
                                                     if (State.bGetKeyFromBPODevice)
                                                     {
-                                                        if (this.ArrayRepitionKeyTm[Convert.ToInt32((this.ArrayKeyTmIndex[byArray[7] - 1, byArray[6] - (int)State.offsetForSaveKey - 1]))] != "00-00-00-00-00-00")
+                                                        if (this.ArrayPortRepitionKeyTm[Convert.ToInt32((this.ArrayPortKeyTmIndex[byArray[7] - 1, byArray[6] - (int)State.offsetForSaveKey - 1]))] != "00-00-00-00-00-00")
                                                         {
-                                                            this.ArrayKeyTm[byArray[7] - 1, byArray[6] - (int)State.offsetForSaveKey - 1] = null;
-                                                            this.ArrayRepitionKeyTm[Convert.ToInt32((this.ArrayKeyTmIndex[byArray[7] - 1, byArray[6] - (int)State.offsetForSaveKey - 1]))] = null;
-                                                            this.ArrayKeyTmIndex[byArray[7] - 1, byArray[6] - (int)State.offsetForSaveKey - 1] = null;
+                                                            this.ArrayPortKeyTm[byArray[7] - 1, byArray[6] - (int)State.offsetForSaveKey - 1] = null;
+                                                            this.ArrayPortRepitionKeyTm[Convert.ToInt32((this.ArrayPortKeyTmIndex[byArray[7] - 1, byArray[6] - (int)State.offsetForSaveKey - 1]))] = null;
+                                                            this.ArrayPortKeyTmIndex[byArray[7] - 1, byArray[6] - (int)State.offsetForSaveKey - 1] = null;
                                                             State.bSaveBPOTM = true;
                                                             State.bGetKeyFromBPODevice = false;
 
