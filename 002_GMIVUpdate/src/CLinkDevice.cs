@@ -105,8 +105,7 @@ namespace Base
             catch (Exception ex)
             {
                 CError.WriteErrorFile(ex, true);
-                bOk = State.bLoadConfig = State.bLoadKeyTM = false; // чтение прервано: DATA больше не ждет блоков и ключей
-                State.offsetForSaveKey = 0;
+                bOk = State.bLoadConfig = false; // чтение прервано: DATA больше не ждет блоков
             }
             return bOk;
         }
@@ -333,14 +332,20 @@ namespace Base
             State.bStopLoadKeyTM = false;
             State.bLoadKeyTM = true;
             bool bOk = true;
-            while (bOk && State.nNumberSh > 0 && State.nNumberSh <= nLast && !State.bStopLoadKeyTM)
+            try
             {
-                int nKey = State.nNumberSh * 8 + State.nNumberImemTM;
-                bOk = Request(NewRequest(State.RD_DATA2, (byte)(nOffset + State.nNumberSh), (byte)State.nNumberImemTM), m_Typ) != null
-                    && nKey != State.nNumberSh * 8 + State.nNumberImemTM;
+                while (bOk && State.nNumberSh > 0 && State.nNumberSh <= nLast && !State.bStopLoadKeyTM)
+                {
+                    int nKey = State.nNumberSh * 8 + State.nNumberImemTM;
+                    bOk = Request(NewRequest(State.RD_DATA2, (byte)(nOffset + State.nNumberSh), (byte)State.nNumberImemTM), m_Typ) != null
+                        && nKey != State.nNumberSh * 8 + State.nNumberImemTM;
+                }
             }
-            State.bLoadKeyTM = false;
-            State.offsetForSaveKey = 0;
+            finally // и при сбое линии: DATA больше не ждет ключей
+            {
+                State.bLoadKeyTM = false;
+                State.offsetForSaveKey = 0;
+            }
             return bOk;
         }
 
@@ -382,13 +387,13 @@ namespace Base
                         break; // DATA не принял запись (короткий ответ, пустая запись, ошибка) - журнал прочитан
                     }
                 }
-                State.bReadLog = false;
             }
             catch (Exception ex)
             {
                 CError.WriteErrorFile(ex, true);
-                bOk = State.bReadLog = false; // журнал прочитан не весь
+                bOk = false; // журнал прочитан не весь
             }
+            State.bReadLog = false;
             return bOk;
         }
 

@@ -3023,7 +3023,7 @@ namespace Base
                 CError.WriteErrorFile(e, true);
                 // чтение прервано: окно хода чтения закрывается
                 foreach (DlgProgress dlgOpen in new List<DlgProgress>(System.Linq.Enumerable.OfType<DlgProgress>(Application.OpenForms))) {
-                    dlgOpen.Close();
+                    new SystemInterfice().DialogForm(dlgOpen, DialogStatusClose, "", null, null, null);
                 }
             }
         }
