@@ -31,7 +31,7 @@ namespace Base
             m_infoCountData = infoCountData;
         }
 
-        /// <summary> J3: идентификатор прибора (ID_REQUEST) </summary>
+        /// <summary> Идентификатор прибора (ID_REQUEST) </summary>
         public bool GetInfoDevice()
         {
             bool bOk = false;
@@ -56,7 +56,7 @@ namespace Base
             return bOk;
         }
 
-        /// <summary> J4: чтение конфигурации - блоки RD_MES, затем ключи ТМ (RD_DATA2); БУИ-125 - GetDataFrom125 </summary>
+        /// <summary> Чтение конфигурации - блоки RD_MES, затем ключи ТМ (RD_DATA2); БУИ-125 - GetDataFrom125 </summary>
         public bool ReadConfig()
         {
             bool bOk = false;
@@ -119,7 +119,7 @@ namespace Base
         }
 
         /// <summary>
-        /// J14: запись конфигурации - блоки MSG_CONFIG_SAVE (AA 00 32 счетчик 12 8C блок [7..22] CRC), пока установлен
+        /// Запись конфигурации - блоки MSG_CONFIG_SAVE (AA 00 32 счетчик 12 8C блок [7..22] CRC), пока установлен
         /// State.bSaveConfig: DATA на ответ RD_MES с [6] = State.nNumberSh переводит его на следующий блок своего порядка
         /// записи (ГМ с блока 0, ПУ и МАГ с блока 40) до EndBlock
         /// </summary>
@@ -349,7 +349,7 @@ namespace Base
             return bOk;
         }
 
-        /// <summary> J5: журнал - записи RD_REC, пока DATA их принимает (до размера журнала) </summary>
+        /// <summary> Журнал - записи RD_REC, пока DATA их принимает (до размера журнала) </summary>
         public bool ReadLog()
         {
             bool bOk = false;
@@ -398,7 +398,7 @@ namespace Base
         }
 
         /// <summary>
-        /// J6: время прибора. Какой ответ несет время, в коде нет: запрос - команда времени без данных
+        /// Время прибора. Какой ответ несет время, в коде нет: запрос - команда времени без данных
         /// AA 00 32 счетчик 01 85 CRC (MSG_TIME_SET), время - [6..9] ответа, как его читает GetTime
         /// </summary>
         public bool GetTime(StatusStrip Status, ToolStrip Tool)
@@ -419,7 +419,7 @@ namespace Base
             return false;
         }
 
-        /// <summary> J6: установка времени: AA 00 32 счетчик 05 85 [6..9] = SetDateTime CRC </summary>
+        /// <summary> Установка времени: AA 00 32 счетчик 05 85 [6..9] = SetDateTime CRC </summary>
         public bool SetTime()
         {
             try
@@ -439,7 +439,7 @@ namespace Base
         }
 
         /// <summary>
-        /// J7/J10: команды. БУИ-125 - Reset125; режим обновления и очистка CRC - SetDefaultReset(GMUpdate)
+        /// Команды. БУИ-125 - Reset125; режим обновления и очистка CRC - SetDefaultReset(GMUpdate)
         /// (0x9F, 0xFA, 0xA0) с подтверждением ответа CrcUpdateOk; прибор - SetDefaultReset(счетчик):
         /// конфигурация по умолчанию 0x92 (bDefaultConfig), перезапуск 0xA0 (bResstDevice)
         /// </summary>
