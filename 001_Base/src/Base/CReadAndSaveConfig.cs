@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using SystemInterfice = BaseWinForm.Interface;
+using BaseWinForm;
 using HSEditControl;
 using TelefonEditControl;
 using PassportEditControl;
@@ -25,7 +25,7 @@ namespace Base
                 long Count = 0;
 
                 if (Typ == TypeDeviceGM.GMV2Grand) {
-                    SystemInterfice CSys = new SystemInterfice();
+                    Interface CSys = new Interface();
                     DlgProgress dlgP = new DlgProgress();
                     if (infoData.IsCheckGSMDevice(TypeDeviceGM.GMV2Grand)) {
                         dlgP.progressBar1.Maximum = 5080;
@@ -523,7 +523,7 @@ namespace Base
                         return;
                     }
                     Count = 0;
-                    SystemInterfice CSys = new SystemInterfice();
+                    Interface CSys = new Interface();
                     DlgProgress dlgP = new DlgProgress();
                     dlgP.progressBar1.Maximum = 5845;
                     dlgP.Show();
@@ -679,7 +679,7 @@ namespace Base
                     }
                     // Информация об устройствах
                     Count = 0;
-                    SystemInterfice CSys = new SystemInterfice();
+                    Interface CSys = new Interface();
                     DlgProgress dlgP = new DlgProgress();
                     dlgP.progressBar1.Maximum = 171;
                     dlgP.Show();
@@ -867,7 +867,7 @@ namespace Base
                         return;
                     }
                     Count = 0;
-                    SystemInterfice CSys = new SystemInterfice();
+                    Interface CSys = new Interface();
                     DlgProgress dlgP = new DlgProgress();
                     dlgP.progressBar1.Maximum = 171;
                     dlgP.Show();
@@ -1059,7 +1059,7 @@ namespace Base
                 string strPar;
 
                 if (Typ == TypeDeviceGM.GMV2Grand) {
-                    SystemInterfice CSys = new SystemInterfice();
+                    Interface CSys = new Interface();
                     DlgProgress dlgP = new DlgProgress();
                     dlgP.progressBar1.Maximum = 5080;
                     dlgP.Show();
@@ -2024,7 +2024,7 @@ namespace Base
                         return;
                     }
                     Count = 0;
-                    SystemInterfice systemInterfice = new SystemInterfice();
+                    Interface systemInterfice = new Interface();
                     DlgProgress dlgP = new DlgProgress();
                     dlgP.progressBar1.Maximum = 5635;
                     dlgP.Show();
@@ -2260,7 +2260,7 @@ namespace Base
                     }
                     // Информация об устройствах
                     Count = 0;
-                    SystemInterfice CSys = new SystemInterfice();
+                    Interface CSys = new Interface();
                     DlgProgress dlgP = new DlgProgress();
                     dlgP.progressBar1.Maximum = 171;
                     dlgP.Show();
@@ -2741,7 +2741,7 @@ namespace Base
                     }
                     // Информация об устройствах
                     Count = 0;
-                    SystemInterfice CSys = new SystemInterfice();
+                    Interface CSys = new Interface();
                     DlgProgress dlgP = new DlgProgress();
                     dlgP.progressBar1.Maximum = 171;
                     dlgP.Show();
@@ -3023,7 +3023,7 @@ namespace Base
                 CError.WriteErrorFile(e, true);
                 // чтение прервано: окно хода чтения закрывается
                 foreach (DlgProgress dlgOpen in new List<DlgProgress>(System.Linq.Enumerable.OfType<DlgProgress>(Application.OpenForms))) {
-                    new SystemInterfice().DialogForm(dlgOpen, DialogStatusClose, "", null, null, null);
+                    new Interface().DialogForm(dlgOpen, DialogStatusClose, "", null, null, null);
                 }
             }
         }
