@@ -2,7 +2,7 @@ namespace Base
 {
     public class CRC
     {
-        public long CRC_16(long crc, byte[] pDat, int nBytes)
+        public long CRC_8(long crc, byte[] pDat, int nBytes)
         {
             for (int i = 0; i < pDat.Length - 1; i++)
             {
@@ -11,7 +11,7 @@ namespace Base
                 {
                     if (((((dat) ^ crc) & 1) == 1))
                     {
-                        crc = (((crc = crc >> 1) ^ 12) | 128);
+                        crc = ((crc >> 1) ^ 12) | 128;
                     }
                     else
                     {

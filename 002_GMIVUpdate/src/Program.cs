@@ -11,7 +11,7 @@ namespace Base
         static void Main()
         {
             CMutixApi Mutix = new CMutixApi("GMIVUpdate");
-            if (Mutix.IsOpenDialog())
+            if (Mutix.IsAlreadyRunning())
             {
                 MessageBox.Show("Программа уже запущена!", "", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;

@@ -8,7 +8,7 @@
 # Framing (see 001_Base/src/Base/ReadData.cs, CRC.cs):
 #   0xAA frame : [0]=0xAA [1],[2]=addresses [3]=counter [4]=payload length n
 #                [5..4+n]=payload (command code at [5]) [5+n]=CRC  -> 6+n bytes.
-#                CRC = CRC.CRC_16: Dallas/Maxim CRC-8 (reflected, 0x8C) over every byte
+#                CRC = CRC.CRC_8: Dallas/Maxim CRC-8 (reflected, 0x8C) over every byte
 #                before the last one, start value 0.
 #   GM125 frame: [0]=50 (0x32) [1]=command [2],[3] [4],[5]=length n (hi, lo)
 #                [6..5+n]=data, 4 bytes of GetCrc125's sum (sum of b[i]+i over the bytes
@@ -35,7 +35,7 @@ import time
 
 
 def crc8(data):
-    """CRC.CRC_16 of the program: over all bytes given, start 0, result & 255."""
+    """CRC.CRC_8 of the program: over all bytes given, start 0, result & 255."""
     crc = 0
     for dat in data:
         for _ in range(8):

@@ -12,26 +12,26 @@ namespace Base
 
             try
             {
-                DialogMutex = Mutex.OpenExisting(strNameMutex);
-                bm_OpenDialog = true;
+                m_Mutex = Mutex.OpenExisting(strNameMutex);
+                m_bAlreadyRunning = true;
             }
             catch (UnauthorizedAccessException)
             {
-                bm_OpenDialog = true; // мьютекс есть, но без прав на него: его держит экземпляр другого пользователя
+                m_bAlreadyRunning = true; // мьютекс есть, но без прав на него: его держит экземпляр другого пользователя
             }
             catch
             {
                 bool bCreatedNew;
-                DialogMutex = new Mutex(true, strNameMutex, out bCreatedNew);
-                bm_OpenDialog = !bCreatedNew; // создан другим экземпляром между проверкой и созданием
+                m_Mutex = new Mutex(true, strNameMutex, out bCreatedNew);
+                m_bAlreadyRunning = !bCreatedNew; // создан другим экземпляром между проверкой и созданием
             }
         }
 
-        public bool IsOpenDialog()
+        public bool IsAlreadyRunning()
         {
             try
             {
-                return bm_OpenDialog;
+                return m_bAlreadyRunning;
             }
             catch
             {
@@ -39,7 +39,7 @@ namespace Base
             }
         }
 
-        Mutex DialogMutex;
-        bool bm_OpenDialog = false;
+        Mutex m_Mutex;
+        bool m_bAlreadyRunning = false;
     }
 }

@@ -3523,7 +3523,7 @@ namespace Base
 
             strValue = ini.ReadString(strSection, strPar, strDefault);
 
-            VersionFile.GetVersion(strValue);
+            VersionFile.SetVersion(strValue);
             CSettingProgramm.SetVersionProgramm(strValue);
         }
 
@@ -3608,7 +3608,7 @@ namespace Base
 
         public void SetVersionProgram(string str)
         {
-            VersionFile.GetVersionProgram(str);
+            VersionFile.SetVersionProgram(str);
         }
 
         public void ReadTypeProgram()

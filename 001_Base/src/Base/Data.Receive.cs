@@ -552,7 +552,7 @@ namespace Base
                                             {
                                                 if (byArray[6] == (int)AdressSh.WithSetting) //40
                                                 {
-                                                    if (InfoAboutDevice.GetNameTypeDevice() != TypeDeviceSoft.eMainMagistrator)
+                                                    if (InfoAboutDevice.GetTypeDevice() != TypeDeviceSoft.eMainMagistrator)
                                                     {
                                                         MessageBox.Show("Не верный тип Мастера");
                                                     }

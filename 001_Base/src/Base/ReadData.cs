@@ -158,9 +158,7 @@ namespace Base
 
         public bool GetData(byte[] byArray, TypeDeviceGM Typ, List<DataGridView> ListDataGrid = null, List<int> infoCountData = null)
         {            
-            crc.CRC_16(0, byArray, 0);  // calculate the result
-
-			if (byArray[byArray.Length-1] == crc.CRC_16(0, byArray, 0))
+			if (byArray[byArray.Length-1] == crc.CRC_8(0, byArray, 0))
 			{
 				NewData.DATA(byArray, Typ, ListDataGrid, infoCountData);
 				return true;
@@ -180,7 +178,7 @@ namespace Base
         }
         public long GetCrc(byte[] byArray)
         {
-            return crc.CRC_16(0, byArray, 0);    
+            return crc.CRC_8(0, byArray, 0);    
         }
 
         public long GetCrc32(byte[] byArray, int nOffset = 0)
@@ -195,7 +193,7 @@ namespace Base
             byArray[2] = 50;
             byArray[4] = 0;
             byArray[5] = 0;
-            byArray[5] = (byte)crc.CRC_16(0, byArray, 0);
+            byArray[5] = (byte)crc.CRC_8(0, byArray, 0);
         }
 
         public void GetCrc125(ref byte[] byArray,int nIndexCrc)
@@ -275,7 +273,7 @@ namespace Base
             byArray[2] = 0;
             byArray[4] = 0;
             byArray[5] = 0;
-            byArray[5] = (byte)crc.CRC_16(0, byArray, 0);
+            byArray[5] = (byte)crc.CRC_8(0, byArray, 0);
         }
         public void CrcUpdateOk(ref byte[] byArray,ref byte byAddressDevice)
         {
@@ -284,7 +282,7 @@ namespace Base
             byArray[2] = 50;
             byArray[4] = 0;
             byArray[5] = 0;
-            byArray[5] = (byte)crc.CRC_16(0, byArray, 0);
+            byArray[5] = (byte)crc.CRC_8(0, byArray, 0);
         }
 
         public bool CrcFindDeviceMaster(ref byte[] byArray, ref byte byAddressDevice)
@@ -294,7 +292,7 @@ namespace Base
             byArray[2] = 0;
             byArray[4] = 0;
             byArray[5] = 0;
-            byArray[5] = (byte)crc.CRC_16(0, byArray, 0);
+            byArray[5] = (byte)crc.CRC_8(0, byArray, 0);
             nNumberDevice++;
             State.bMaster = false;
             if (nNumberDevice > 253)
@@ -315,7 +313,7 @@ namespace Base
             byArray[2] = 0;
             byArray[4] = 0;
             byArray[5] = 0;
-            byArray[5] = (byte)crc.CRC_16(0, byArray, 0);
+            byArray[5] = (byte)crc.CRC_8(0, byArray, 0);
             return true;
         }
         public long IncCounter(byte number)

@@ -13,8 +13,8 @@ namespace Base
 
         public CVersionFileGM(string strVersion)
         {
-            GetVersion(strVersion);
-            GetVersionProgram(strVersion);
+            SetVersion(strVersion);
+            SetVersionProgram(strVersion);
         }
 
         /// <summary>
@@ -47,7 +47,7 @@ namespace Base
         /// <summary>
         /// Установить версию файла конфигурации
         /// </summary>
-        public void GetVersion(string strVersion)
+        public void SetVersion(string strVersion)
         {
             ParseVersion(strVersion, m_nVersionFile);
         }
@@ -55,7 +55,7 @@ namespace Base
         /// <summary>
         /// Установить версию программы
         /// </summary>
-        public void GetVersionProgram(string strVersion)
+        public void SetVersionProgram(string strVersion)
         {
             ParseVersion(strVersion, m_nVersionProgram);
         }

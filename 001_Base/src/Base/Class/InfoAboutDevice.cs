@@ -26,7 +26,7 @@ namespace Base
         /// <summary>
         /// Тип прибора (байт [6] ответа)
         /// </summary>
-        public static TypeDeviceSoft GetNameTypeDevice()
+        public static TypeDeviceSoft GetTypeDevice()
         {
             return (TypeDeviceSoft)m_InfoDevice.nTypyDevice;
         }
