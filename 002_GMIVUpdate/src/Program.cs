@@ -32,7 +32,7 @@ namespace Base
         public static CReadAndSaveConfig ReadSetting(string strPathIni)
         {
             CReadAndSaveConfig Config = new CReadAndSaveConfig();
-            Config.PathIniFile(strPathIni);
+            Config.SetPathIniFile(strPathIni);
             Config.ReadTypeProgram();
             Config.ReadIniFileVersion();
             Config.ReadIniFileNameProgramm();

@@ -11,7 +11,7 @@
 #                CRC = CRC.CRC_8: Dallas/Maxim CRC-8 (reflected, 0x8C) over every byte
 #                before the last one, start value 0.
 #   GM125 frame: [0]=50 (0x32) [1]=command [2],[3] [4],[5]=length n (hi, lo)
-#                [6..5+n]=data, 4 bytes of GetCrc125's sum (sum of b[i]+i over the bytes
+#                [6..5+n]=data, 4 bytes of SetCrc125's sum (sum of b[i]+i over the bytes
 #                before it, least significant byte first), then 46 (0x2E) -> 11+n bytes.
 #
 # Answer file: one mapping per line   request-pattern => answer
@@ -48,7 +48,7 @@ def crc8(data):
 
 
 def sum125(data):
-    """ReadData.GetCrc125: sum of (byte + index), 4 bytes, least significant first."""
+    """ReadData.SetCrc125: sum of (byte + index), 4 bytes, least significant first."""
     s = sum(b + i for i, b in enumerate(data)) & 0xFFFFFFFF
     return [s & 255, (s >> 8) & 255, (s >> 16) & 255, (s >> 24) & 255]
 

@@ -3855,7 +3855,7 @@ namespace Base
             return CSettingProgramm.GetTypeProgram();
         }
 
-        public void PathIniFile(String Path)
+        public void SetPathIniFile(String Path)
         {
             ini.SetPathCIniFiles(Path);
         }

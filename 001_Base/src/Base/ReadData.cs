@@ -168,7 +168,7 @@ namespace Base
         public bool GetData125(byte[] byArray, TypeDeviceGM Typ, List<DataGridView> ListDataGrid = null, List<int> infoCountData = null)
         {          
             byte[] byCrc = (byte[])byArray.Clone();
-            GetCrc125(ref byCrc, byArray.Length - 2);
+            SetCrc125(ref byCrc, byArray.Length - 2);
             if (CrcToLong125(byArray) != CrcToLong125(byCrc))
             {
                 return false;
@@ -196,7 +196,7 @@ namespace Base
             byArray[5] = (byte)crc.CRC_8(0, byArray, 0);
         }
 
-        public void GetCrc125(ref byte[] byArray,int nIndexCrc)
+        public void SetCrc125(ref byte[] byArray,int nIndexCrc)
         {
             int df = byArray[4] * 256 + byArray[5];
             Int64 sum = 0;
@@ -263,7 +263,7 @@ namespace Base
             byArray[13] = 0;
             byArray[14] = 46;
 
-            GetCrc125(ref byArray,13);
+            SetCrc125(ref byArray,13);
         }
 
         public void CrcSMSOk(ref byte[] byArray)
