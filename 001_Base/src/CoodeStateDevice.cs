@@ -76,9 +76,7 @@ namespace Base
         }
         public int GetCount()
         {//количество записанных протоколов
-            int count = 0;
-            count = RGS.Length;
-            return count;
+            return RGS.Length;
         }
         public void ClearRGS()
         {//очистка масива

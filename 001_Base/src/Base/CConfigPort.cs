@@ -133,7 +133,6 @@ namespace Base
         {
             InfoMassCom.Clear();
             NameSearchPorts.Clear();
-            m_NamePorts = null;
             m_NamePorts = SerialPort.GetPortNames();
         }
                 

@@ -346,7 +346,7 @@ namespace Base
         public void Init(TypeDeviceInputLineGMMAG MAG)
         {
             aParam.Clear();
-            if (MAG == default(TypeDeviceInputLineGMMAG))
+            if (MAG == TypeDeviceInputLineGMMAG.eMag)
             {
                 for (int a = 0; a < 4; a++)
                 {
@@ -951,7 +951,7 @@ namespace Base
                     aParam.Add(param);
                 }
             }
-            else if (MAG == default(TypeDeviceInputLineGMMAG))
+            else if (MAG == TypeDeviceInputLineGMMAG.eMag)
             {
                 for (int a = 0; a < 3; a++)
                 {

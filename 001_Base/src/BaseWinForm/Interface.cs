@@ -70,7 +70,7 @@ namespace BaseWinForm
                 }
                 else if (staty == StatusDialog.eSetText)
                 {
-                    Font Font = new Font("Microsoft Sans Serif", (float)11);
+                    Font Font = new Font("Microsoft Sans Serif", 11F);
 
                     if (Font.Equals(Text1.Font)) Font.Dispose(); else Text1.Font = Font;
                     Text1.Text = str;
