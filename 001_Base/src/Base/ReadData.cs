@@ -10,9 +10,9 @@ namespace Base
 {
 	public class ReadData
     {
-		private delegate void ProgressBarDelegate(ProgressBar dp, long value, TypeUpdateProgressBar TypProgress);
-		private delegate void TextSetDelegate(Label dp, string value, TypWindows Typ, ProgressBar ProgressBar1 = null);
-        private delegate void ToolStripBarDelegate(Form df, ToolStripProgressBar dp);
+		private delegate void ProgressBarDelegate(ProgressBar ProgressBarForChange, long value, TypeUpdateProgressBar TypProgress);
+		private delegate void TextSetDelegate(Label labelChange, string value, TypWindows Typ, ProgressBar ProgressBar1 = null);
+        private delegate void ToolStripBarDelegate(Form FormChange, ToolStripProgressBar ProgressBarForChange);
 		
 		public ReadData(TypeDeviceGM Typ)
 		{
@@ -29,7 +29,7 @@ namespace Base
 
         // Получить активное количество реле указанной группы  
 
-        public string CheckGroup(DataGridView dataGridView, int nGroupRelay, ref int nCount, int n0ffsetColumn = 32, int nOffsetRows = 0, int nOffsetSH = 0)
+        public string CheckGroup(DataGridView dataGridView, int nGroupRelay, ref int nCount, int nOffsetColumn = 32, int nOffsetRows = 0, int nOffsetSH = 0)
         {
             int ncount_in = 8;
             int lastcount = 0;
@@ -67,7 +67,7 @@ namespace Base
                     {
                         str = str + 0;
                     }
-                    else if ((bool)dataGridView.Rows[nOffsetSH + i - 1].Cells[State.nNumberSh - n0ffsetColumn].Value)
+                    else if ((bool)dataGridView.Rows[nOffsetSH + i - 1].Cells[State.nNumberSh - nOffsetColumn].Value)
                     {
                         str = str + 1;
                         nCount += 1;
@@ -198,9 +198,9 @@ namespace Base
 
         public void SetCrc125(ref byte[] byArray,int nIndexCrc)
         {
-            int df = byArray[4] * 256 + byArray[5];
+            int nCountData = byArray[4] * 256 + byArray[5];
             Int64 sum = 0;
-            for (int i = 0; i < df + 6; i++)
+            for (int i = 0; i < nCountData + 6; i++)
             {
                 sum = sum + byArray[i] + i;
             }
@@ -491,12 +491,12 @@ namespace Base
                 if (GMUpdate == TypeOperationGMUpdate.eDefaultSetings)
                 {
                     DefaultConfig[2] = 0;
-                    DefaultConfig[5] = 0x9f;
+                    DefaultConfig[5] = State.ID_REQUEST;
                 }
                 else if (GMUpdate == TypeOperationGMUpdate.eClearCrc)
                 {
                     DefaultConfig[2] = 0;
-                    DefaultConfig[5] = 0xfa;
+                    DefaultConfig[5] = State.ERASE_FLASH;
                 }
                 else if (GMUpdate == TypeOperationGMUpdate.eResetDevice)
                 {
@@ -672,7 +672,7 @@ namespace Base
         {
             NewData.SetTypeRelay(index, str);
         }
-        public void GetTypeRelayForDataGrid(DataGridView Grid, TypeDeviceGM type, int nIndex)
+        public void SetTypeRelayToDataGrid(DataGridView Grid, TypeDeviceGM type, int nIndex)
         {
             try
             {
@@ -854,7 +854,7 @@ namespace Base
         {
             NewData.SetTypeKey(index, str);
         }
-        public void GetTypeKeyForDataGrid(DataGridView Grid, TypeDeviceGM type, int nIndex)
+        public void SetTypeKeyToDataGrid(DataGridView Grid, TypeDeviceGM type, int nIndex)
         {
             try
             {
@@ -1237,7 +1237,7 @@ namespace Base
             NewData.AddOrDeleteRMFromDevice(nNumber,Type, TypeGm);
         }
 
-        public void UpdateSettingRelayMAG(string strText, TypeRelayDevice inPU, int nItems)
+        public void UpdateSettingRelayMAG(string strText, TypeRelayDevice inMAG, int nItems)
         {
             try
             {
@@ -1340,7 +1340,7 @@ namespace Base
                 ParameterRelay param = null;
 
                 param = InfoRele.Get(nNumberRele - nCountDevice - 1);
-                param.Relay = inPU;
+                param.Relay = inMAG;
                 param.nIndex = nItems;
             }
             catch (Exception ex)
@@ -1574,10 +1574,10 @@ namespace Base
 
                 ParameterRelay param = null;
 
-                if (nItems > 11)
+                if (nItems > (State.usOffsetForShReleayMAG - 1))
                 {
                     param = InfoRele.Get(nNumberRele - nCountDevice - 1);
-                    param.CheckZone[nItems - 12] = bValue ? (byte)1 : (byte)0;
+                    param.CheckZone[nItems - State.usOffsetForShReleayMAG] = bValue ? 1 : 0;
                     int nCountZero = 0;
                     for (int i = 0; i < 30; i++)
                     {
@@ -1588,7 +1588,7 @@ namespace Base
                     }
                     if (nCountZero == nCountRowVisible)
                     {
-                        param.CheckZone[nItems - 12] = 1;
+                        param.CheckZone[nItems - State.usOffsetForShReleayMAG] = 1;
                         bCheck = true;
                     }
                 }
@@ -1787,10 +1787,10 @@ namespace Base
                     param = InfoRele.Get(nNumberRele - nCountDevice - 1);
                     param.bUpLevel = bValue;
                 }
-                else if (nItems > 9)
+                else if (nItems > (State.usOffsetForShReleayPU - 1))
                 {
                     param = InfoRele.Get(nNumberRele - nCountDevice - 1);
-                    param.CheckZone[nItems - 10] = bValue ? (byte)1 : (byte)0;
+                    param.CheckZone[nItems - State.usOffsetForShReleayPU] = bValue ? 1 : 0;
                     int nCountZero = 0;
                     for (int i = 0; i < 8; i++)
                     {
@@ -1801,7 +1801,7 @@ namespace Base
                     }
                     if (nCountZero == nCountRowVisible)
                     {
-                        param.CheckZone[nItems - 10] = 1;
+                        param.CheckZone[nItems - State.usOffsetForShReleayPU] = 1;
                         bCheck = true;
                     }
                 }
@@ -1815,7 +1815,7 @@ namespace Base
 				CError.WriteErrorFile(ex, true);
             }
         }
-        public void UpdateSettingRelayGM(string strText, TypeRelayDevice inPU, int nItems, bool bRestSh = false)
+        public void UpdateSettingRelayGM(string strText, TypeRelayDevice inGM, int nItems, bool bRestSh = false)
         {
             try
             {
@@ -1882,7 +1882,7 @@ namespace Base
                 {
                     param.ResetZoneRelay(0);
                 }
-                param.Relay = inPU;
+                param.Relay = inGM;
                 param.nIndex = nItems;
             }
             catch (Exception ex)
@@ -2040,10 +2040,10 @@ namespace Base
                     param = InfoRele.Get(nNumberRele - nCountDevice - 1);
                     param.bUpLevel = bValue;
                 }
-                else if (nItems > 10)
+                else if (nItems > (State.usOffsetForShReleayGM - 1))
                 {
                     param = InfoRele.Get(nNumberRele - nCountDevice - 1);
-                    param.CheckZone[nItems - 11] = bValue ? (byte)1 : (byte)0;
+                    param.CheckZone[nItems - State.usOffsetForShReleayGM] = bValue ? 1 : 0;
                     int nCountZero = 0;
                     for (int i = 0; i < nCountRowVisible; i++)
                     {
@@ -2054,7 +2054,7 @@ namespace Base
                     }
                     if (nCountZero == nCountRowVisible)
                     {
-                        param.CheckZone[nItems - 11] = 1;
+                        param.CheckZone[nItems - State.usOffsetForShReleayGM] = 1;
                         bCheck = true;
                     }
                 }
@@ -2069,7 +2069,7 @@ namespace Base
             }
         }
         // Key
-        public void UpdateSettingKeyMAG(string strText, TypeKeyDevice inPU, int nItems)
+        public void UpdateSettingKeyMAG(string strText, TypeKeyDevice inMAG, int nItems)
         {
             try
             {
@@ -2172,7 +2172,7 @@ namespace Base
                 ParameterKey param = null;
 
                 param = InfoKey.Get(nIndexNumberKey - nCountDevice - 1);
-                param.Key = inPU;
+                param.Key = inMAG;
                 param.nIndex = nItems;
             }
             catch (Exception ex)
@@ -2281,10 +2281,10 @@ namespace Base
 
                 ParameterKey param = null;
 
-                if (nItems > 16)
+                if (nItems > (State.usOffsetForShKeyMAG - 1))
                 {
                     param = InfoKey.Get(nNumberRele - nCountDevice - 1);
-                    param.CheckZone[nItems - State.usOffsetForShKeyMAG] = bValue ? (byte)1 : (byte)0;
+                    param.CheckZone[nItems - State.usOffsetForShKeyMAG] = bValue ? 1 : 0;
                     int nCountZero = 0;
                     for (int i = 0; i < 30; i++)
                     {
@@ -2387,15 +2387,15 @@ namespace Base
                 ParameterKey param = null;
 
 
-                if (nItems == 16)
+                if (nItems == (State.usOffsetForShKeyPU - 1))
                 {
                     param = InfoKey.Get(nNumberRele - nCountDevice - 1);
                     param.bUpLevel = bValue;
                 }
-                else if (nItems > 16)
+                else if (nItems > (State.usOffsetForShKeyPU - 1))
                 {
                     param = InfoKey.Get(nNumberRele - nCountDevice - 1);
-                    param.CheckZone[nItems - State.usOffsetForShKeyPU] = bValue ? (byte)1 : (byte)0;
+                    param.CheckZone[nItems - State.usOffsetForShKeyPU] = bValue ? 1 : 0;
                     int nCountZero = 0;
                     for (int i = 0; i < 8; i++)
                     {
@@ -2526,7 +2526,7 @@ namespace Base
                 else if (nItems > (State.usOffsetForShKeyGM - 1))
                 {
                     param = InfoKey.Get(nNumberRele - nCountDevice - 1);
-                    param.CheckZone[nItems - State.usOffsetForShKeyGM] = bValue ? (byte)1 : (byte)0;
+                    param.CheckZone[nItems - State.usOffsetForShKeyGM] = bValue ? 1 : 0;
                     int nCountZero = 0;
                     for (int i = 0; i < nCountRowVisible; i++)
                     {
@@ -2587,7 +2587,7 @@ namespace Base
         {
             NewData.SetKeyTM(i, j, str);
         }
-		public bool KeyToInt(string str, ref byte [] byArray)
+		public bool KeyToBytes(string str, ref byte [] byArray)
 		{
 			string sHex = null;
             try
@@ -2601,7 +2601,7 @@ namespace Base
                     {
                         return false;
                     }
-                    if (Convert.ToChar(sHex[0]) > 'F' || Convert.ToChar(sHex[1]) > 'F')
+                    if (sHex[0] > 'F' || sHex[1] > 'F')
                     {
                         return false;
                     }
@@ -2628,7 +2628,7 @@ namespace Base
 
 		}
 
-        public bool HexToInt(string str, ref byte[] byArray)
+        public bool HexToBytes(string str, ref byte[] byArray)
         {
             string sHex=null;
             try
@@ -2642,7 +2642,7 @@ namespace Base
                         return false;
                     }
 
-                    if (Convert.ToChar(sHex[0]) > 'F' || Convert.ToChar(sHex[1]) > 'F')
+                    if (sHex[0] > 'F' || sHex[1] > 'F')
                     {
                         return false;
                     }
@@ -3042,7 +3042,7 @@ namespace Base
                 }
                 else if (State.bGetInfoSystem == true)
                 {
-                    massiv[5] = 159;
+                    massiv[5] = State.ID_REQUEST;
                 }
                 massiv[6] = 0;
             }
