@@ -90,7 +90,7 @@ namespace Base
 
                 InfoCheckSensorOrZone = new List<ChecksZoneAndSensor>();
                
-                aZoneSecurityOrFire = aZoneSecurityOrFire = new TypeZoneSecurityOrFireGM125[30];
+                aZoneSecurityOrFire = new TypeZoneSecurityOrFireGM125[30];
                 for (int array = 0; array < 29; array++)
                     InfoCheckSensorOrZone.Add(new ChecksZoneAndSensor(aZoneSecurityOrFire));
             }

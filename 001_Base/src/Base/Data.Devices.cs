@@ -273,15 +273,15 @@ namespace Base
 
           for (int i = 0; i < ((state == TypeCommandRM.eAddRM8) ? 8 : ((state == TypeCommandRM.eAddRM4) ? 4 : 16)); i++)
           {
-            ParameterRelay CInfoAboutRelay = new ParameterRelay(TypeGm);
-            CInfoAboutRelay.Relay = TypeRelayDevice.m_Not_used;
-            CInfoAboutRelay.nIndex = 1;
-            CInfoAboutRelay.bUpLevel = false;
-            CInfoAboutRelay.uDelay = 0;
-            CInfoAboutRelay.uValue = 0;
+            ParameterRelay ParamRelay = new ParameterRelay(TypeGm);
+            ParamRelay.Relay = TypeRelayDevice.m_Not_used;
+            ParamRelay.nIndex = 1;
+            ParamRelay.bUpLevel = false;
+            ParamRelay.uDelay = 0;
+            ParamRelay.uValue = 0;
             for (int n = 0; n < nCount; n++)
-              CInfoAboutRelay.CheckZone[n] = 0;
-            CurInfoRelay.add(CInfoAboutRelay);
+              ParamRelay.CheckZone[n] = 0;
+            CurInfoRelay.add(ParamRelay);
           }
         }
         else if (state == TypeCommandRM.eDeleteRm)
@@ -376,14 +376,14 @@ namespace Base
     }
     public CInfoAboutKey GetTypeKeyForDevice(int nNumber)
     {
-      CInfoAboutKey CurInfoRelay = null;
+      CInfoAboutKey CurInfoKey = null;
       try
       {
-        CurInfoRelay = InfoKey[nNumber];
+        CurInfoKey = InfoKey[nNumber];
       }
       catch (System.Exception ex)
       { CError.WriteErrorFile(ex, true); }
-      return CurInfoRelay;
+      return CurInfoKey;
     }
 #endregion
 

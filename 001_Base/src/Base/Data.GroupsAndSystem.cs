@@ -110,13 +110,13 @@ namespace Base
                         device = new DescriptionTypDevice();
                         break;
                 }
-                if (0 == byArray[7])
+                if ((int)TypeDeviceSoft.eMainGMV2Grand == byArray[7])
                 {
                     if (Typ != TypeDeviceGM.GMV2Mag)
                     {
                         return;
                     }
-                    if (lineType == default(TypeMAGLine))
+                    if (lineType == TypeMAGLine.eInLine)
                     {
                         this.SetTypeDeviceInputInLineMAG(lineIndex, TypeDeviceInputLineGMMAG.eGrandMag);
                         ListDataGrid[1].Rows[lineIndex].Cells[0].Value = device.NameTypeDeviceMAG[6];
@@ -129,7 +129,7 @@ namespace Base
                 }
                 else
                 {
-                    if (1 == byArray[7])
+                    if ((int)TypeDeviceSoft.eMainGMV2_PU == byArray[7])
                     {
                         if (Typ == TypeDeviceGM.GMV2_PU)
                         {
@@ -182,7 +182,7 @@ namespace Base
                         }
                         return;
                     }
-                    if (8 == byArray[7])
+                    if ((int)TypeDeviceSoft.eKeyBoardMagistrator == byArray[7])
                     {
                         if (lineType == TypeMAGLine.eOutLine)
                         {
@@ -218,14 +218,14 @@ namespace Base
                             }
                         }
                     }
-                    else if (7 == byArray[7])
+                    else if ((int)TypeDeviceSoft.eKeyBoardPU == byArray[7])
                     {
                         ListDataGrid[1].Rows[lineIndex].Cells[0].Value = DescriptionTypDevice.NameTypeDevicePU[0];
                         this.SetTypeDeviceInputLinePU(lineIndex, TypeDeviceInputLineGMPU.eKeyBoard);
                     }
                     else
                     {
-                        if (6 == byArray[7])
+                        if ((int)TypeDeviceSoft.eKeyBoardPK == byArray[7])
                         {
                             if (Typ == TypeDeviceGM.GMV2Grand)
                             {
@@ -286,7 +286,7 @@ namespace Base
                                 }
                             }
                         }
-                        else if (9 == byArray[7])
+                        else if ((int)TypeDeviceSoft.eDeviceRelay == byArray[7])
                         {
                             if (Typ == TypeDeviceGM.GMV2Grand)
                             {
@@ -330,7 +330,7 @@ namespace Base
                                 this.InitTypeRelayForDevice(index, TypeDeviceInputLineGMMAG.eRelay, lineType);
                             }
                         }
-                        else if (10 == byArray[7])
+                        else if ((int)TypeDeviceSoft.eDeviceKey == byArray[7])
                         {
                             if (Typ == TypeDeviceGM.GMV2Grand)
                             {
@@ -359,7 +359,7 @@ namespace Base
                                 this.InitTypeKeyForDevice(index, TypeDeviceInputLineGMMAG.eKey, lineType);
                             }
                         }
-                        else if (11 == byArray[7])
+                        else if ((int)TypeDeviceSoft.eAccessPort == byArray[7])
                         {
                             ListDataGrid[1].Rows[lineIndex].Cells[0].Value = "Порт Доступа";
                             this.SetTypeDeviceInputLine(lineIndex, TypeDeviceInputLineGMV2.ePortAccess);
@@ -388,7 +388,7 @@ namespace Base
                                 }
                             }
                         }
-                        else if (13 == byArray[7])
+                        else if ((int)TypeDeviceSoft.eDeviceGSM == byArray[7])
                         {
                             if (Typ == TypeDeviceGM.GMV2Grand)
                             {
@@ -409,7 +409,7 @@ namespace Base
                                 }
                             }
                         }
-                        else if (14 == byArray[7])
+                        else if ((int)TypeDeviceSoft.eDeviceBY == byArray[7])
                         {
                             if (Typ == TypeDeviceGM.GMV2_PU)
                             {
@@ -437,7 +437,7 @@ namespace Base
                                 this.SetTypeBLK(lineIndex, blk3);
                             }
                         }
-                        else if (0xff == byArray[7])
+                        else if ((int)TypeDeviceSoft.eUnknown == byArray[7])
                         {
                             if (Typ == TypeDeviceGM.GMV2Grand)
                             {

@@ -18,7 +18,7 @@ namespace Base
                 {
                     // 1. Тип шл 
                     int usOffsetForRead = 9;
-                    bool bNextDevice = false;
+                    bool bValidIndex = false;
                     DataGridView dtGrid = ListDataGrid[0];
                     int i;
 
@@ -55,7 +55,7 @@ namespace Base
                     {
                         if (GetTypeDeviceInputLine125(i) == TypeDeviceInputLineGM125.eAPS)
                         {
-                            ChecksZoneAndSensor cZS = GetChecksZoneSensor(i - 1, out bNextDevice);
+                            ChecksZoneAndSensor cZS = GetChecksZoneSensor(i - 1, out bValidIndex);
                             for (int b = 0; b < 125; b++)
                             {
                                 // По умолчанию всем не используется
@@ -106,15 +106,15 @@ namespace Base
                     {
                         if (GetTypeDeviceInputLine125(i) == TypeDeviceInputLineGM125.eAPS)
                         {
-                            ChecksZoneAndSensor cZS = GetChecksZoneSensor(i - 1, out bNextDevice);
+                            ChecksZoneAndSensor cZS = GetChecksZoneSensor(i - 1, out bValidIndex);
                             for (int b = 0; b < 125; b++)
                             {
-                                int vl = byArray[usOffsetForRead + (i * 125) + b];
-                                if (vl > 0)
+                                int nZone = byArray[usOffsetForRead + (i * 125) + b];
+                                if (nZone > 0)
                                 {
-                                    vl -= 1;
-                                    cZS.SetCheckZone(vl, (vl == 0 ? 0 : 1), true);
-                                    cZS.SetSensorInZone(vl, b, vl == 0 ? 0 : 1);
+                                    nZone -= 1;
+                                    cZS.SetCheckZone(nZone, (nZone == 0 ? 0 : 1), true);
+                                    cZS.SetSensorInZone(nZone, b, nZone == 0 ? 0 : 1);
                                 }
                             }
                         }
@@ -122,7 +122,7 @@ namespace Base
                     usOffsetForRead += 4000;
 
                     // 4. Таблица пожарных и охранных зон 
-                    ChecksZoneAndSensor cZSFirst = GetChecksZoneSensor(0, out bNextDevice);
+                    ChecksZoneAndSensor cZSFirst = GetChecksZoneSensor(0, out bValidIndex);
                     for (i = 0; i < 30; i++)
                     {
                         cZSFirst.SetTypeZone(i, TypeZoneSecurityOrFireGM125.eNotUse);
@@ -178,8 +178,8 @@ namespace Base
                             {
                                 if (((t * 8) + temp) < 120)
                                 {
-                                    int tttt = Convert.ToInt32(strTemp[7 - temp].ToString());
-                                    dtGrid.Rows[State.usOffsetForShKey125 + i].Cells[(t * 8) + temp].Value = Convert.ToBoolean(tttt);
+                                    int nBit = Convert.ToInt32(strTemp[7 - temp].ToString());
+                                    dtGrid.Rows[State.usOffsetForShKey125 + i].Cells[(t * 8) + temp].Value = Convert.ToBoolean(nBit);
                                 }
                             }
                         }
@@ -236,8 +236,8 @@ namespace Base
                                         case 3: continue;
                                         case 7: continue;
                                     }
-                                    int tttt = Convert.ToInt32(strTemp[7 - temp].ToString());
-                                    dtGrid.Rows[State.usOffsetForShReleay125 + i].Cells[counter].Value = Convert.ToBoolean(tttt);
+                                    int nBit = Convert.ToInt32(strTemp[7 - temp].ToString());
+                                    dtGrid.Rows[State.usOffsetForShReleay125 + i].Cells[counter].Value = Convert.ToBoolean(nBit);
                                 }
                                 counter++;
                             }
@@ -308,7 +308,6 @@ namespace Base
                                                         State.bSetTimeDevice = false;
                                                     }
 
-                                                    string tempSt = DescriptionDevice.NameStateApc[byArray[7]];
                                                     if (State.bResstDevice)
                                                     {
                                                         if (DescriptionDevice.NameStateApc[byArray[7]] == "ВКЛ" ||
@@ -360,18 +359,18 @@ namespace Base
                                         DeviceInfo.nNumberRevisionHardware = byArray[11];
                                         InfoAboutDevice.SetInfoDevice(DeviceInfo);
 
-                                        string sttt = null;
+                                        string strNameDevice = null;
                                         if (byArray[6] == (int)TypeDeviceSoft.eMainMagistrator /*2*/)
                                         {
-                                            sttt = DescriptionTypDevice.NameDevice[(int)TypeDeviceGM.GMV2Mag];
+                                            strNameDevice = DescriptionTypDevice.NameDevice[(int)TypeDeviceGM.GMV2Mag];
                                         }
                                         else
                                         {
-                                            sttt = DescriptionTypDevice.NameDevice[(int)TypeDeviceGM.Unidentified];
+                                            strNameDevice = DescriptionTypDevice.NameDevice[(int)TypeDeviceGM.Unidentified];
                                             break;
                                         }
 
-                                        Control.SetTextToolStripStatus(Hwnd.m_StatusStrip, sttt, TypeDeviceGM.GMV2Mag);
+                                        Control.SetTextToolStripStatus(Hwnd.m_StatusStrip, strNameDevice, TypeDeviceGM.GMV2Mag);
 
                                         if (CSettingProgramm.GetTypeProgram() != TypeProgramm.m_Reg)
                                         {
@@ -556,7 +555,6 @@ namespace Base
                                                     {
                                                         MessageBox.Show("Не верный тип Мастера");
                                                     }
-                                                    new DescriptionTypDevice();
                                                     this.SetTypeDeviceInputOutLineMAG(0, TypeDeviceInputLineGMMAG.eMag);
                                                     InitTypeRelayForDevice(0, TypeDeviceInputLineGMMAG.eMag, TypeMAGLine.eOutLine);
                                                     InitTypeKeyForDevice(0, TypeDeviceInputLineGMMAG.eMag, TypeMAGLine.eOutLine);
@@ -651,22 +649,22 @@ namespace Base
                                         DeviceInfo.nNumberRevisionHardware = byArray[11];
                                         InfoAboutDevice.SetInfoDevice(DeviceInfo);
 
-                                        string sttt = null;
+                                        string strNameDevice = null;
                                         if (byArray[6] == (int)TypeDeviceSoft.eMainGMV2_PU)
                                         {
-                                            sttt = DescriptionTypDevice.NameDevice[(int)TypeDeviceGM.GMV2_PU + 0];
+                                            strNameDevice = DescriptionTypDevice.NameDevice[(int)TypeDeviceGM.GMV2_PU + 0];
                                         }
                                         else if (byArray[6] == (int)TypeDeviceSoft.eMainGM3)
                                         {
-                                            sttt = DescriptionTypDevice.NameDevice[(int)TypeDeviceGM.GMV2_PU + 1];
+                                            strNameDevice = DescriptionTypDevice.NameDevice[(int)TypeDeviceGM.GMV2_PU + 1];
                                         }
                                         else
                                         {
-                                            sttt = DescriptionTypDevice.NameDevice[(int)TypeDeviceGM.Unidentified];
+                                            strNameDevice = DescriptionTypDevice.NameDevice[(int)TypeDeviceGM.Unidentified];
                                             break;
                                         }
 
-                                        Control.SetTextToolStripStatus(Hwnd.m_StatusStrip, sttt, TypeDeviceGM.GMV2_PU);
+                                        Control.SetTextToolStripStatus(Hwnd.m_StatusStrip, strNameDevice, TypeDeviceGM.GMV2_PU);
 
                                         if (CSettingProgramm.GetTypeProgram() != TypeProgramm.m_Reg)
                                         {
@@ -966,7 +964,6 @@ namespace Base
                                                         State.bSetTimeDevice = false;
                                                     }
 
-                                                    string tempSt = DescriptionDevice.NameStateApc[byArray[7]];
                                                     if (State.bResstDevice)
                                                     {
                                                         if (DescriptionDevice.NameStateApc[byArray[7]] == "ВКЛ" ||
@@ -1259,8 +1256,8 @@ namespace Base
 
                                         infoCountData[State.m_Row125] = DeviceInfo.nCounterSh;
 
-                                        string sttt = null;
-                                        if (byArray[6] == (int)0x00)
+                                        string strNameDevice = null;
+                                        if (byArray[6] == (int)TypeDeviceSoft.eMainGMV2Grand)
                                         {
                                             SetRows(ListDataGrid[2], NumberDataGride.eChoseTypeSh, InfoAboutDevice.GetCountSH());
 
@@ -1274,10 +1271,10 @@ namespace Base
 
                                             SetRows(ListDataGrid[9], NumberDataGride.eChoseKeyBoard, InfoAboutDevice.GetCountSH());
 
-                                            sttt = DescriptionTypDevice.NameDevice[(int)TypeDeviceGM.GMV2Grand] + InfoAboutDevice.GetCountSH().ToString();
+                                            strNameDevice = DescriptionTypDevice.NameDevice[(int)TypeDeviceGM.GMV2Grand] + InfoAboutDevice.GetCountSH().ToString();
                                         }
 
-                                        Control.SetTextToolStripStatus(Hwnd.m_StatusStrip, sttt, TypeDeviceGM.GMV2Grand);
+                                        Control.SetTextToolStripStatus(Hwnd.m_StatusStrip, strNameDevice, TypeDeviceGM.GMV2Grand);
 
                                         if (CSettingProgramm.GetTypeProgram() != TypeProgramm.m_Reg)
                                         {
@@ -1709,38 +1706,38 @@ namespace Base
                                         Control.ShowDataGrid(ListDataGrid[(int)NumberDataGride.eChoseKeyBoard], TypeActionForControl.eVisible, false);
                                         Control.ShowDataGrid(ListDataGrid[(int)NumberDataGride.eChoseLog], TypeActionForControl.eVisible, false);
 
-                                        string sttt = null;
+                                        string strNameDevice = null;
                                         if (byArray[6] == (int)TypeDeviceSoft.eMainGMV2Grand)
                                         {
-                                            sttt = DescriptionTypDevice.NameDevice[(int)TypeDeviceGM.GMV2Grand] + InfoAboutDevice.GetCountSH().ToString();
+                                            strNameDevice = DescriptionTypDevice.NameDevice[(int)TypeDeviceGM.GMV2Grand] + InfoAboutDevice.GetCountSH().ToString();
                                             State.TypeDev = TypeDeviceGM.GMV2Grand;
                                             Control.ShowDataGrid(ListDataGrid[(int)NumberDataGride.eChoseLog], TypeActionForControl.eVisible, true);
                                         }
                                         else if (byArray[6] == (int)TypeDeviceSoft.eMainGMV2_PU)
                                         {
-                                            sttt = DescriptionTypDevice.NameDevice[(int)TypeDeviceGM.GMV2_PU + 0];
+                                            strNameDevice = DescriptionTypDevice.NameDevice[(int)TypeDeviceGM.GMV2_PU + 0];
                                             State.TypeDev = TypeDeviceGM.GMV2_PU;
                                             Control.ShowDataGrid(ListDataGrid[(int)NumberDataGride.eChoseProtocol], TypeActionForControl.eVisible, true);
                                         }
                                         else if (byArray[6] == (int)TypeDeviceSoft.eMainGM3)
                                         {
-                                            sttt = DescriptionTypDevice.NameDevice[(int)TypeDeviceGM.GMV2_PU + 1];
+                                            strNameDevice = DescriptionTypDevice.NameDevice[(int)TypeDeviceGM.GMV2_PU + 1];
                                             State.TypeDev = TypeDeviceGM.GMV2_PU;
                                             Control.ShowDataGrid(ListDataGrid[(int)NumberDataGride.eChoseProtocol], TypeActionForControl.eVisible, true);
                                         }
                                         else if (byArray[6] == (int)TypeDeviceSoft.eMainMagistrator)
                                         {
-                                            sttt = DescriptionTypDevice.NameDevice[(int)TypeDeviceGM.GMV2Mag];
+                                            strNameDevice = DescriptionTypDevice.NameDevice[(int)TypeDeviceGM.GMV2Mag];
                                             State.TypeDev = TypeDeviceGM.GMV2Mag;
                                             Control.ShowDataGrid(ListDataGrid[(int)NumberDataGride.eChoseKeyBoard], TypeActionForControl.eVisible, true);
                                         }
                                         else
                                         {
-                                            sttt = DescriptionTypDevice.NameDevice[(int)TypeDeviceGM.Unidentified];
+                                            strNameDevice = DescriptionTypDevice.NameDevice[(int)TypeDeviceGM.Unidentified];
                                             State.TypeDev = TypeDeviceGM.Unidentified;
                                         }
 
-                                        Control.SetTextToolStripStatus(Hwnd.m_StatusStrip, sttt, TypeDeviceGM.GMLog);
+                                        Control.SetTextToolStripStatus(Hwnd.m_StatusStrip, strNameDevice, TypeDeviceGM.GMLog);
                                         State.bGetInfoSystem = false;
                                         State.bGetInfoSystemNoRead = false;
                                         break;

@@ -177,7 +177,7 @@ namespace Base
             string Str = Convert.ToString(Index, 2);
             if (Str.Length == 0)
             {
-                return Result = "00000000";
+                return "00000000";
             }
             for (int i = 0; i < 8; i++)
             {

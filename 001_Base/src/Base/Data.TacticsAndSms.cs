@@ -580,7 +580,7 @@ namespace Base
 				{
 					dataGridView.Rows[1].Cells[byArray[6]].Value = true;
 					dataGridView.Rows[0].Cells[byArray[6]].Style.BackColor = GetColorSH(0);
-					SetTypeSH((byte)byArray[6], TypeShDevice.m_Protective);
+					SetTypeSH(byArray[6], TypeShDevice.m_Protective);
 					string strTemp = showings(byArray[9]);
 					for (int i = 1; i < 9; ++i)
 						dataGridView.Rows[4 + i].Cells[byArray[6]].Value = Convert.ToBoolean(Convert.ToInt32(strTemp[8 - i].ToString()));
@@ -596,7 +596,7 @@ namespace Base
 				{
 					dataGridView.Rows[2].Cells[byArray[6]].Value = true;
 					dataGridView.Rows[0].Cells[byArray[6]].Style.BackColor = GetColorSH(1);
-					SetTypeSH((byte)byArray[6], TypeShDevice.m_Firefighter);
+					SetTypeSH(byArray[6], TypeShDevice.m_Firefighter);
 					string strTemp = showings(byArray[9]);
 					dataGridView.Rows[11].Cells[byArray[6]].Value = Convert.ToBoolean(Convert.ToInt32(strTemp[1].ToString()));
 					dataGridView.Rows[13].Cells[byArray[6]].Value = Convert.ToBoolean(Convert.ToInt32(strTemp[7].ToString()));
@@ -605,13 +605,13 @@ namespace Base
 				{
 					dataGridView.Rows[3].Cells[byArray[6]].Value = true;
 					dataGridView.Rows[0].Cells[byArray[6]].Style.BackColor = GetColorSH(2);
-					SetTypeSH((byte)byArray[6], TypeShDevice.m_Technological);
+					SetTypeSH(byArray[6], TypeShDevice.m_Technological);
 					string strTemp = showings(byArray[9]);
 					dataGridView.Rows[14].Cells[byArray[6]].Value = Convert.ToBoolean(Convert.ToInt32(strTemp[7].ToString()));
 				}
 				else//"Не используется"
 				{
-					SetTypeSH((byte)byArray[6], TypeShDevice.m_Not_used);
+					SetTypeSH(byArray[6], TypeShDevice.m_Not_used);
 					dataGridView.Rows[0].Cells[byArray[6]].Style.BackColor = GetColorSH(3);
 					dataGridView.Rows[4].Cells[byArray[6]].Value = true;
 				}
@@ -622,17 +622,17 @@ namespace Base
 
 				if (DescriptionDevice.NameOutBeep[byArray[14]] == "ВНУТ")
 				{
-					SetTypeBeep((byte)byArray[6], TypeBreakBeep.m_In);
+					SetTypeBeep(byArray[6], TypeBreakBeep.m_In);
 					dataGridView.Rows[16].Cells[byArray[6]].Value = true;
 				}
 				else if (DescriptionDevice.NameOutBeep[byArray[14]] == "НЕТ")
 				{
-					SetTypeBeep((byte)byArray[6], TypeBreakBeep.m_No);
+					SetTypeBeep(byArray[6], TypeBreakBeep.m_No);
 					dataGridView.Rows[17].Cells[byArray[6]].Value = true;
 				}
 				else
 				{
-					SetTypeBeep((byte)byArray[6], TypeBreakBeep.m_Yes);
+					SetTypeBeep(byArray[6], TypeBreakBeep.m_Yes);
 					dataGridView.Rows[18].Cells[byArray[6]].Value = true;
 				}
 			}
