@@ -14,7 +14,7 @@ namespace Base
         private CVersionFileGM VersionFile = new CVersionFileGM("0.0.0.0");
         private DescriptionTypDevice Dev = new DescriptionTypDevice();
 
-        private static readonly StatusDialog DialogStatusClose = (StatusDialog)1;
+        private static readonly StatusDialog DialogStatusClose = StatusDialog.eClose;
 
         public void SaveIniFileConfigDevice(List<DataGridView> ListDataGrid, TypeDeviceGM Typ, ref ReadData infoData)
         {
@@ -211,7 +211,7 @@ namespace Base
                                 strPar = "Item" + (i - 2).ToString();
                             }
                             if (i > 0) {
-                                strValue = ListView.Rows[12 + i].Cells[iCount].Value.ToString();
+                                strValue = ListView.Rows[State.usOffsetForShKeyGM - 2 + i].Cells[iCount].Value.ToString();
                             }
 
                             ini.WriteString(strSection, strPar, strValue);
@@ -374,7 +374,7 @@ namespace Base
                     }
 
                     CSys.DialogForm(dlgP, DialogStatusClose, "", null, null, null);
-                }                    // GMApc
+                }                    // GMV2Grand
                 else if (Typ == TypeDeviceGM.GMApc) {
                     DataGridView ListView = ListDataGrid[0];
                     if (ListView == null) {
@@ -570,7 +570,7 @@ namespace Base
                             strPar = "TypeSensor" + i.ToString();
                             TypeSensorGM125 sensor;
                             sensor = checks.GetCheckSensor(i);
-                            if (sensor != 0) {
+                            if (sensor != TypeSensorGM125.eNotUse) {
                                 string strValue = sensor.ToString();
                                 ini.WriteString(strSection, strPar, strValue);
                             }
@@ -635,7 +635,7 @@ namespace Base
                         strPar = "ZoneOnRelay" + iCount.ToString();
                         string strValue = string.Empty;
                         if (infoData.GetTypeRelay(iCount) != TypeRelayDevice.m_Not_used) {
-                            for (int i = 8; i < ListView.RowCount; i++) {
+                            for (int i = State.usOffsetForShReleay125; i < ListView.RowCount; i++) {
                                 strValue += (Convert.ToBoolean(ListView.Rows[i].Cells[iCount].Value) ? 1 : 0).ToString() + ",";
                             }
                             ini.WriteString(strSection, strPar, strValue);
@@ -650,7 +650,7 @@ namespace Base
                         CSys.UpdateProgressBar(dlgP.progressBar1, Count);
                         CSys.UpdateText(dlgP.label1, "Сохранение типы ключей");
                         strPar = "TypeKey" + iCount.ToString();
-                        if (infoData.GetTypeKey(iCount) != 0) {
+                        if (infoData.GetTypeKey(iCount) != TypeKeyDevice.m_Not_used) {
                             ini.WriteString(strSection, strPar, infoData.GetTypeKey(iCount).ToString());
                         }
                     }
@@ -663,8 +663,8 @@ namespace Base
                         CSys.UpdateText(dlgP.label1, "Сохранение зон назначенных на ключи");
                         strPar = "ZoneOnKey" + iCount.ToString();
                         string strValue = string.Empty;
-                        if (infoData.GetTypeKey(iCount) != 0) {
-                            for (int i = 10; i < ListView.RowCount; i++) {
+                        if (infoData.GetTypeKey(iCount) != TypeKeyDevice.m_Not_used) {
+                            for (int i = State.usOffsetForShKey125; i < ListView.RowCount; i++) {
                                 strValue += (Convert.ToBoolean(ListView.Rows[i].Cells[iCount].Value) ? 1 : 0).ToString() + ",";
                             }
                             ini.WriteString(strSection, strPar, strValue);
@@ -1532,14 +1532,14 @@ namespace Base
                                 ListView.Rows[curr].Cells[iCount].Value = true;
                             } else {
                                 if (CountKey != -1) {
-                                    ParameterKey number = paramKey.Get(NumberKey);
-                                    if (number == null) {
+                                    ParameterKey keyParam = paramKey.Get(NumberKey);
+                                    if (keyParam == null) {
                                         return;
                                     }
                                     if (1 == i) {
-                                        number.bUpLevel = Convert.ToBoolean(strValue);
+                                        keyParam.bUpLevel = Convert.ToBoolean(strValue);
                                     } else {
-                                        number.CheckZone[i - 2] = Convert.ToInt32(Convert.ToBoolean(strValue));
+                                        keyParam.CheckZone[i - 2] = Convert.ToInt32(Convert.ToBoolean(strValue));
                                     }
                                 }
                                 ListView.Rows[State.usOffsetForShKeyGM - 2 + i].Cells[iCount].Value = Convert.ToBoolean(strValue);
@@ -1559,14 +1559,14 @@ namespace Base
 
                     for (j = 0; j < 30; j++) {
                         if (j < infoCountData[0]) {
-                            ListView.Rows[14 + j].Visible = true;
+                            ListView.Rows[State.usOffsetForShKeyGM + j].Visible = true;
                         } else {
-                            ListView.Rows[14 + j].Visible = false;
+                            ListView.Rows[State.usOffsetForShKeyGM + j].Visible = false;
                         }
                     }
                     // Внешний вид 
                     for (j = 0; j < 30; j++) {
-                        ListView.Rows[j + 14].HeaderCell.Value = "ШС" + Convert.ToString(j + 1) + " " + infoData.GetTypeSHText(j);
+                        ListView.Rows[j + State.usOffsetForShKeyGM].HeaderCell.Value = "ШС" + Convert.ToString(j + 1) + " " + infoData.GetTypeSHText(j);
                     }
 
                     ListView = ListDataGrid[6];
@@ -2066,7 +2066,6 @@ namespace Base
                             checks.SetTypeZone(i, TypeZoneSecurityOrFireGM125.eFire);
                         }
                     }
-                    DescriptionTypDevice descriptionTypDevice = new DescriptionTypDevice();
                     ListView = ListDataGrid[1];
                     for (iCount = 1; iCount < 30; iCount++) { // датчики блока iCount (колонка iCount) хранятся под индексом iCount - 1
                         strSection = "SensorInDevice" + (iCount - 1).ToString();
@@ -2080,25 +2079,25 @@ namespace Base
                             strPar = "TypeSensor" + i.ToString();
                             string strValue = ini.ReadString(strSection, strPar, null);
                             checks.SetCheckSenser(i, TypeSensorGM125.eNotUse);
-                            ListView.Rows[i].Cells[iCount].Value = descriptionTypDevice.NameSensor[6];
+                            ListView.Rows[i].Cells[iCount].Value = Dev.NameSensor[6];
                             if (strValue == "eSmoky") {
                                 checks.SetCheckSenser(i, TypeSensorGM125.eSmoky);
-                                ListView.Rows[i].Cells[iCount].Value = descriptionTypDevice.NameSensor[0];
+                                ListView.Rows[i].Cells[iCount].Value = Dev.NameSensor[0];
                             } else if (strValue == "eThermic") {
                                 checks.SetCheckSenser(i, TypeSensorGM125.eThermic);
-                                ListView.Rows[i].Cells[iCount].Value = descriptionTypDevice.NameSensor[1];
+                                ListView.Rows[i].Cells[iCount].Value = Dev.NameSensor[1];
                             } else if (strValue == "eManual") {
                                 checks.SetCheckSenser(i, TypeSensorGM125.eManual);
-                                ListView.Rows[i].Cells[iCount].Value = descriptionTypDevice.NameSensor[2];
+                                ListView.Rows[i].Cells[iCount].Value = Dev.NameSensor[2];
                             } else if (strValue == "eSMK") {
                                 checks.SetCheckSenser(i, TypeSensorGM125.eSMK);
-                                ListView.Rows[i].Cells[iCount].Value = descriptionTypDevice.NameSensor[3];
+                                ListView.Rows[i].Cells[iCount].Value = Dev.NameSensor[3];
                             } else if (strValue == "eSecurity_Information") {
                                 checks.SetCheckSenser(i, TypeSensorGM125.eSecurity_Information);
-                                ListView.Rows[i].Cells[iCount].Value = descriptionTypDevice.NameSensor[4];
+                                ListView.Rows[i].Cells[iCount].Value = Dev.NameSensor[4];
                             } else if (strValue == "eSecurity_Sound") {
                                 checks.SetCheckSenser(i, TypeSensorGM125.eSecurity_Sound);
-                                ListView.Rows[i].Cells[iCount].Value = descriptionTypDevice.NameSensor[5];
+                                ListView.Rows[i].Cells[iCount].Value = Dev.NameSensor[5];
                             }
                         }
                     }
@@ -2184,7 +2183,7 @@ namespace Base
                         while (!string.IsNullOrEmpty(strValue)) {
                             int j = strValue.IndexOf(",");
                             if (infoData.GetTypeRelay(iCount) != TypeRelayDevice.m_Not_used) {
-                                ListView.Rows[8 + index].Cells[iCount].Value = Convert.ToInt32(strValue.Substring(0, j)) == 1 ? true : false;
+                                ListView.Rows[State.usOffsetForShReleay125 + index].Cells[iCount].Value = Convert.ToInt32(strValue.Substring(0, j)) == 1;
                             }
                             strValue = strValue.Remove(0, j + 1);
                             index++;
@@ -2241,8 +2240,8 @@ namespace Base
                         int index = 0;
                         while (!string.IsNullOrEmpty(strValue)) {
                             int j = strValue.IndexOf(",");
-                            if ((infoData.GetTypeKey(iCount) != 0)) {
-                                ListView.Rows[10 + index].Cells[iCount].Value = Convert.ToInt32(strValue.Substring(0, j)) == 1 ? true : false;
+                            if ((infoData.GetTypeKey(iCount) != TypeKeyDevice.m_Not_used)) {
+                                ListView.Rows[State.usOffsetForShKey125 + index].Cells[iCount].Value = Convert.ToInt32(strValue.Substring(0, j)) == 1;
                             }
                             strValue = strValue.Remove(0, j + 1);
                             index++;
@@ -2662,7 +2661,7 @@ namespace Base
                                 CSys.UpdateProgressBar(dlgP.progressBar1, Count);
                                 CSys.UpdateText(dlgP.label1, "Чтение Параметров GSM");
                                 strPar = "item" + i.ToString();
-                                string strNull = null;
+                                string strChannel = null;
 
                                 String strNumberOrCheck = ini.ReadString(strSection, strPar, null);
 
@@ -2691,16 +2690,16 @@ namespace Base
                                 else if ((i >= 0) &&
                                          (i < 4))
                                 {
-                                    strNull = DescriptionTypDevice.NameKanalDeviceAutamaticCall[DescriptionTypDevice.NameKanalDeviceAutamaticCall.Length - 1];
+                                    strChannel = DescriptionTypDevice.NameKanalDeviceAutamaticCall[DescriptionTypDevice.NameKanalDeviceAutamaticCall.Length - 1];
                                     for (int j = 0; j < DescriptionTypDevice.NameKanalDeviceAutamaticCall.Length - 1; j++)
                                     {
                                         if (strNumberOrCheck == DescriptionTypDevice.NameKanalDeviceAutamaticCall[j])
                                         {
-                                            strNull = DescriptionTypDevice.NameKanalDeviceAutamaticCall[j];
+                                            strChannel = DescriptionTypDevice.NameKanalDeviceAutamaticCall[j];
                                             break;
                                         }
                                     }
-                                    ListView.Rows[i].Cells[iCount].Value = strNull;
+                                    ListView.Rows[i].Cells[iCount].Value = strChannel;
                                 }
                                 else {
                                     ListView.Rows[i].Cells[iCount].Value = !string.IsNullOrEmpty(strNumberOrCheck) ? Convert.ToBoolean(strNumberOrCheck) : false;
