@@ -39,7 +39,7 @@ namespace Base
             {
                 if (m_Typ == TypeDeviceGM.GM125)
                 {
-                    return false; // у БУИ-125 обмена идентификатором в коде нет
+                    return false; // у БУИ-125 запроса идентификатора нет
                 }
                 byte[] byArray = new byte[7];
                 State.bGetInfoSystem = true;
@@ -81,7 +81,7 @@ namespace Base
                 bOk = true;
                 while (bOk && State.nNumberSh != nEnd)
                 {
-                    // запрос блока: AA 00 32 счетчик 02 8D блок CRC (в коде не строится; DATA проверяет [6] == nNumberSh)
+                    // запрос блока: AA 00 32 счетчик 02 8D блок CRC (строит NewRequest; DATA проверяет [6] == nNumberSh)
                     int nBlock = State.nNumberSh;
                     bOk = Request(NewRequest(State.RD_MES, (byte)nBlock), m_Typ) != null && State.nNumberSh != nBlock;
                 }
@@ -136,7 +136,7 @@ namespace Base
                 while (bOk && State.nNumberSh != nEnd)
                 {
                     int nBlock = State.nNumberSh;
-                    byte[] byArray = NewRequest((byte)MSG_Standart.MSG_CONFIG_SAVE, new byte[17]);
+                    byte[] byArray = NewRequest(State.WR_MES, new byte[17]);
                     byArray[6] = (byte)nBlock;
                     SetBlock(byArray, nBlock);
                     bOk = Request(byArray, m_Typ) != null && State.nNumberSh != nBlock;
@@ -152,149 +152,148 @@ namespace Base
         }
 
         /// <summary>
-        /// Блок n для записи: те поля [7..22], что DATA разбирает, читая этот блок, - из таблиц и модели прибора через
+        /// Блок nBlock для записи: те поля [7..22], что DATA разбирает, читая этот блок, - из таблиц и модели прибора через
         /// кодировщики ReadData (GetCodeType*, GetGodeBEEPAndBLK, GetSettngSMS, GetKanal, ConvertLimitTextToByte); прочие байты 0
         /// </summary>
-        private void SetBlock(byte[] by, int n)
+        private void SetBlock(byte[] byBlock, int nBlock)
         {
-            List<DataGridView> Grid = m_ListDataGrid;
             bool bGM = m_Typ == TypeDeviceGM.GMV2Grand, bPU = m_Typ == TypeDeviceGM.GMV2_PU, bMAG = m_Typ == TypeDeviceGM.GMV2Mag;
-            if (bGM && n < 30) // тактика ШС (SetTactisInDataGrid)
+            if (bGM && nBlock < 30) // тактика ШС (SetTactisInDataGrid)
             {
-                DataGridView Sh = Grid[2];
-                TypeShDevice Type = m_infoData.GetTypeSH(n);
-                by[7] = (byte)m_infoData.GetCodeTypeSH(n);
+                DataGridView Sh = m_ListDataGrid[2];
+                TypeShDevice Type = m_infoData.GetTypeSH(nBlock);
+                byBlock[7] = (byte)m_infoData.GetCodeTypeSH(nBlock);
                 if (Type == TypeShDevice.m_Protective)
                 {
-                    Bits(by, 9, Sh, n, 5, 8);
-                    by[10] = (byte)Num(Sh, 19, n);
-                    by[11] = (byte)Num(Sh, 20, n);
-                    by[12] = (byte)(Num(Sh, 21, n) / 10);
+                    ChecksToBits(byBlock, 9, Sh, nBlock, 5, 8);
+                    byBlock[10] = (byte)CellNumber(Sh, 19, nBlock);
+                    byBlock[11] = (byte)CellNumber(Sh, 20, nBlock);
+                    byBlock[12] = (byte)(CellNumber(Sh, 21, nBlock) / 10);
                 }
                 else if (Type == TypeShDevice.m_Firefighter)
                 {
-                    by[9] = (byte)((Bit(Sh, 11, n) ? 0x40 : 0) | (Bit(Sh, 13, n) ? 1 : 0));
+                    byBlock[9] = (byte)((IsChecked(Sh, 11, nBlock) ? 0x40 : 0) | (IsChecked(Sh, 13, nBlock) ? 1 : 0));
                 }
                 else if (Type == TypeShDevice.m_Technological)
                 {
-                    Bits(by, 9, Sh, n, 14, 1);
+                    ChecksToBits(byBlock, 9, Sh, nBlock, 14, 1);
                 }
-                by[14] = (byte)m_infoData.GetCodeTypeBeep(n);
+                byBlock[14] = (byte)m_infoData.GetCodeTypeBeep(nBlock);
             }
-            else if (bGM && n >= (int)AdressSh.RegimePU_0 && n < 36) // группы: ШС группы State.nNumberSh - 32, по байту (CheckGroup)
+            else if (bGM && nBlock >= (int)AdressSh.RegimePU_0 && nBlock < 36) // группы: ШС группы State.nNumberSh - 32, по байту (CheckGroup)
             {
                 int nCount = 0;
                 for (int i = 0; i < 4; i++)
                 {
-                    by[11 + i] = Convert.ToByte(m_infoData.CheckGroup(Grid[3], i + 1, ref nCount), 2);
+                    byBlock[11 + i] = Convert.ToByte(m_infoData.CheckGroup(m_ListDataGrid[3], i + 1, ref nCount), 2);
                 }
             }
-            else if (n == (int)AdressSh.WithSetting) // количество ШС, ключей, реле
+            else if (nBlock == (int)AdressSh.WithSetting) // количество ШС, ключей, реле
             {
-                by[7] = (byte)(bGM ? m_infoCountData[State.m_Row125] : 0);
-                by[10] = (byte)(m_infoCountData[State.countKey] - 4);
-                by[11] = (byte)m_infoCountData[State.m_RowPU];
-                by[12] = (byte)(bMAG ? 0 : m_infoCountData[State.m_RowRelay]);
+                byBlock[7] = (byte)(bGM ? m_infoCountData[State.m_Row125] : 0);
+                byBlock[10] = (byte)(m_infoCountData[State.countKey] - 4);
+                byBlock[11] = (byte)m_infoCountData[State.m_RowPU];
+                byBlock[12] = (byte)(bMAG ? 0 : m_infoCountData[State.m_RowRelay]);
             }
-            else if (bGM && n == (int)AdressSh.TimeEventRele1)
+            else if (bGM && nBlock == (int)AdressSh.TimeEventRele1)
             {
-                by[7] = (byte)(Num(Grid[8], 0, 0) / 100);
-                by[8] = (byte)(Num(Grid[8], 0, 1) / 100);
+                byBlock[7] = (byte)(CellNumber(m_ListDataGrid[8], 0, 0) / 100);
+                byBlock[8] = (byte)(CellNumber(m_ListDataGrid[8], 0, 1) / 100);
             }
-            else if (n >= (int)AdressSh.TactisKey1 && n < (int)AdressSh.TactisRelayPeremGrand1) // ключи (SetTactisKeyInDataGrid)
+            else if (nBlock >= (int)AdressSh.TactisKey1 && nBlock < (int)AdressSh.TactisRelayPeremGrand1) // ключи (SetTactisKeyInDataGrid)
             {
-                DataGridView Key = Grid[bMAG ? 4 : 5];
+                DataGridView Key = m_ListDataGrid[bMAG ? 4 : 5];
                 int nRow = bPU ? State.usOffsetForShKeyPU : bMAG ? State.usOffsetForShKeyMAG : State.usOffsetForShKeyGM;
-                by[7] = (byte)m_infoData.GetCodeTypeKey(n - (int)AdressSh.TactisKey1);
-                by[10] = (byte)(!bMAG && Bit(Key, nRow - 1, n - (int)AdressSh.TactisKey1) ? 1 : 0);
-                Bits(by, 11, Key, n - (int)AdressSh.TactisKey1, nRow, bPU ? 8 : 32);
+                byBlock[7] = (byte)m_infoData.GetCodeTypeKey(nBlock - (int)AdressSh.TactisKey1);
+                byBlock[10] = (byte)(!bMAG && IsChecked(Key, nRow - 1, nBlock - (int)AdressSh.TactisKey1) ? 1 : 0);
+                ChecksToBits(byBlock, 11, Key, nBlock - (int)AdressSh.TactisKey1, nRow, bPU ? 8 : 32);
             }
-            else if (n >= (int)AdressSh.TactisRelayPeremGrand1 && n < 113) // реле (SetTactisRelayInDataGrid)
+            else if (nBlock >= (int)AdressSh.TactisRelayPeremGrand1 && nBlock < 113) // реле (SetTactisRelayInDataGrid)
             {
-                DataGridView Relay = Grid[bMAG ? 3 : 4];
-                int nIndex = n - (int)AdressSh.TactisRelayPeremGrand1, nRow = bPU ? 7 : bMAG ? 9 : 8;
-                by[7] = (byte)m_infoData.GetCodeTypeRelay(nIndex);
-                by[8] = (byte)Num(Relay, nRow + 1, nIndex);
-                by[9] = (byte)Num(Relay, nRow + 2, nIndex);
-                by[10] = (byte)(!bMAG && Bit(Relay, nRow, nIndex) ? 1 : 0);
-                Bits(by, 11, Relay, nIndex, bPU ? 10 : bMAG ? State.usOffsetForShReleayMAG : State.usOffsetForShReleayGM, bPU ? 8 : 32);
+                DataGridView Relay = m_ListDataGrid[bMAG ? 3 : 4];
+                int nIndex = nBlock - (int)AdressSh.TactisRelayPeremGrand1, nRow = bPU ? 7 : bMAG ? 9 : 8;
+                byBlock[7] = (byte)m_infoData.GetCodeTypeRelay(nIndex);
+                byBlock[8] = (byte)CellNumber(Relay, nRow + 1, nIndex);
+                byBlock[9] = (byte)CellNumber(Relay, nRow + 2, nIndex);
+                byBlock[10] = (byte)(!bMAG && IsChecked(Relay, nRow, nIndex) ? 1 : 0);
+                ChecksToBits(byBlock, 11, Relay, nIndex, bPU ? 10 : bMAG ? State.usOffsetForShReleayMAG : State.usOffsetForShReleayGM, bPU ? 8 : 32);
             }
-            else if (n == (int)AdressSh.Window)
+            else if (nBlock == (int)AdressSh.Window)
             {
-                by[7] = (byte)Num(Grid[0], 0, bGM ? 2 : 0);
+                byBlock[7] = (byte)CellNumber(m_ListDataGrid[0], 0, bGM ? 2 : 0);
             }
-            else if (n >= (int)AdressSh.Times && n < (bPU ? 149 : 192)) // устройства в линии (SetSystemInDataGrid)
+            else if (nBlock >= (int)AdressSh.Times && nBlock < (bPU ? 149 : 192)) // устройства в линии (SetSystemInDataGrid)
             {
-                int nLine = n < 160 ? n - (int)AdressSh.Times : n - 162;
+                int nLine = nBlock < 160 ? nBlock - (int)AdressSh.Times : nBlock - 162;
                 if (bGM)
                 {
-                    by[7] = (byte)m_infoData.GetCodeTypeDeviceInputLine(nLine);
+                    byBlock[7] = (byte)m_infoData.GetCodeTypeDeviceInputLine(nLine);
                 }
                 else if (bPU)
                 {
-                    nLine = n == 148 ? 0 : n < 137 ? n - 127 : n - 128;
-                    by[7] = (byte)m_infoData.GetCodeTypeDeviceInputLinePU(nLine);
-                    by[8] = (byte)m_infoData.GetCodeSubTypeDeviceInputLinePU(nLine);
+                    nLine = nBlock == 148 ? 0 : nBlock < 137 ? nBlock - 127 : nBlock - 128;
+                    byBlock[7] = (byte)m_infoData.GetCodeTypeDeviceInputLinePU(nLine);
+                    byBlock[8] = (byte)m_infoData.GetCodeSubTypeDeviceInputLinePU(nLine);
                 }
                 else
                 {
-                    by[7] = (byte)m_infoData.GetCodeTypeDeviceLineMAG(nLine, n < 160 ? TypeMAGLine.eOutLine : TypeMAGLine.eInLine);
-                    if (by[7] == 0 || by[7] == 1 || by[7] == 14)
+                    byBlock[7] = (byte)m_infoData.GetCodeTypeDeviceLineMAG(nLine, nBlock < 160 ? TypeMAGLine.eOutLine : TypeMAGLine.eInLine);
+                    if (byBlock[7] == 0 || byBlock[7] == 1 || byBlock[7] == 14)
                     {
-                        by[19] = (byte)m_infoData.GetGodeBEEPAndBLK(nLine);
+                        byBlock[19] = (byte)m_infoData.GetGodeBEEPAndBLK(nLine);
                     }
                 }
-                if (!bPU && by[7] == (bGM ? 6 : 8)) // ШС клавиатуры
+                if (!bPU && byBlock[7] == (bGM ? 6 : 8)) // ШС клавиатуры
                 {
-                    Bits(by, 11, Grid[bGM ? 9 : 6], nLine, 0, 32);
+                    ChecksToBits(byBlock, 11, m_ListDataGrid[bGM ? 9 : 6], nLine, 0, 32);
                 }
-                else if (bGM && by[7] == 11) // ШС порта доступа
+                else if (bGM && byBlock[7] == 11) // ШС порта доступа
                 {
-                    Bits(by, 11, Grid[7], nLine - 1, 8, 32);
+                    ChecksToBits(byBlock, 11, m_ListDataGrid[7], nLine - 1, 8, 32);
                 }
             }
-            else if (n >= (int)AdressSh.TelNumber1 && n < (int)AdressSh.ParameterSMS1) // номер телефона (GetNumberTelefon)
+            else if (nBlock >= (int)AdressSh.TelNumber1 && nBlock < (int)AdressSh.ParameterSMS1) // номер телефона (GetNumberTelefon)
             {
-                object Number = Grid[bGM ? 10 : 7].Rows[0].Cells[n - (int)AdressSh.TelNumber1].Value;
+                object Number = m_ListDataGrid[bGM ? 10 : 7].Rows[0].Cells[nBlock - (int)AdressSh.TelNumber1].Value;
                 if (Number is TelefonEditControl.Telefon) // без номера - нули, как прибор его отдает
                 {
-                    SetText(by, 9, Convert.ToString(Number), 11);
+                    SetText(byBlock, 9, Convert.ToString(Number), 11);
                 }
             }
-            else if (n >= (int)AdressSh.ParameterSMS1 && n < (int)AdressSh.ExeParameterRead) // параметры автодозвона (SetParameterSMSInDataGrid)
+            else if (nBlock >= (int)AdressSh.ParameterSMS1 && nBlock < (int)AdressSh.ExeParameterRead) // параметры автодозвона (SetParameterSMSInDataGrid)
             {
-                DataGridView Sms = Grid[bGM ? 10 : 7];
-                int nCol = n - (int)AdressSh.ParameterSMS1;
+                DataGridView Sms = m_ListDataGrid[bGM ? 10 : 7];
+                int nCol = nBlock - (int)AdressSh.ParameterSMS1;
                 if (Sms.Rows[0].Cells[nCol].Value is TelefonEditControl.Telefon)
                 {
-                    by[7] = Convert.ToByte(m_infoData.GetSettngSMS(TypeDeviceGM.GMV2Grand, Sms, 35, nCol), 2);
-                    by[8] = Convert.ToByte(m_infoData.GetKanal(m_Typ, Sms, 1, nCol), 2);
-                    Bits(by, 11, Sms, nCol, 5, 30);
-                    Bits(by, 15, Sms, nCol, 42, 32);
+                    byBlock[7] = Convert.ToByte(m_infoData.GetSettngSMS(TypeDeviceGM.GMV2Grand, Sms, 35, nCol), 2);
+                    byBlock[8] = Convert.ToByte(m_infoData.GetKanal(m_Typ, Sms, 1, nCol), 2);
+                    ChecksToBits(byBlock, 11, Sms, nCol, 5, 30);
+                    ChecksToBits(byBlock, 15, Sms, nCol, 42, 32);
                 }
             }
-            else if (n == (int)AdressSh.ExeParameterRead) // [7..8] число, текст с [9] (SetExeParameterSMSInDataGrid)
+            else if (nBlock == (int)AdressSh.ExeParameterRead) // [7..8] число, текст с [9] (SetExeParameterSMSInDataGrid)
             {
-                DataGridView Text = Grid[bGM ? 11 : 8];
+                DataGridView Text = m_ListDataGrid[bGM ? 11 : 8];
                 ItemsLog Limit = m_infoData.ConvertLimitTextToByte(Convert.ToString(Text.Rows[1].Cells[0].Value));
-                by[7] = (byte)Limit.low;
-                by[8] = (byte)Limit.higt;
-                SetText(by, 9, Convert.ToString(Text.Rows[0].Cells[0].Value).PadRight(11).Substring(2), 9);
+                byBlock[7] = (byte)Limit.low;
+                byBlock[8] = (byte)Limit.higt;
+                SetText(byBlock, 9, Convert.ToString(Text.Rows[0].Cells[0].Value).PadRight(11).Substring(2), 9);
             }
-            else if (n >= (int)AdressSh.ControlMessageMinus) // тексты сообщений (SetDeccriptionSMSInDataGrid)
+            else if (nBlock >= (int)AdressSh.ControlMessageMinus) // тексты сообщений (SetDeccriptionSMSInDataGrid)
             {
-                SetText(by, 7, Convert.ToString(Grid[bGM ? 11 : 8].Rows[n - 215].Cells[0].Value), 11);
+                SetText(byBlock, 7, Convert.ToString(m_ListDataGrid[bGM ? 11 : 8].Rows[nBlock - 215].Cells[0].Value), 11);
             }
         }
 
         /// <summary> Флажок таблицы </summary>
-        private static bool Bit(DataGridView Grid, int nRow, int nCol)
+        private static bool IsChecked(DataGridView Grid, int nRow, int nCol)
         {
             return Convert.ToString(Grid.Rows[nRow].Cells[nCol].Value) == bool.TrueString;
         }
 
         /// <summary> Число таблицы (пусто - 0) </summary>
-        private static int Num(DataGridView Grid, int nRow, int nCol)
+        private static int CellNumber(DataGridView Grid, int nRow, int nCol)
         {
             int n;
             int.TryParse(Convert.ToString(Grid.Rows[nRow].Cells[nCol].Value), out n);
@@ -302,11 +301,11 @@ namespace Base
         }
 
         /// <summary> Флажки строк nRow.. колонки nCol (сколько их есть, до nCount) - биты байтов с by[nAt], младший первым </summary>
-        private static void Bits(byte[] by, int nAt, DataGridView Grid, int nCol, int nRow, int nCount)
+        private static void ChecksToBits(byte[] by, int nAt, DataGridView Grid, int nCol, int nRow, int nCount)
         {
             for (int i = 0; i < nCount && nRow + i < Grid.RowCount; i++)
             {
-                if (Bit(Grid, nRow + i, nCol))
+                if (IsChecked(Grid, nRow + i, nCol))
                 {
                     by[nAt + i / 8] |= (byte)(1 << (i % 8));
                 }
@@ -398,7 +397,7 @@ namespace Base
         }
 
         /// <summary>
-        /// Время прибора. Какой ответ несет время, в коде нет: запрос - команда времени без данных
+        /// Время прибора: запрос - команда времени без данных
         /// AA 00 32 счетчик 01 85 CRC (MSG_TIME_SET), время - [6..9] ответа, как его читает GetTime
         /// </summary>
         public bool GetTime(StatusStrip Status, ToolStrip Tool)
@@ -449,7 +448,7 @@ namespace Base
             {
                 if (m_Typ == TypeDeviceGM.GM125)
                 {
-                    // ответ в рамке 50 ... 46 в DATA не передается: DATA(GM125) разбирает только конфигурацию
+                    // ответ в рамке 32 ... 2E в DATA не передается: DATA(GM125) разбирает только конфигурацию
                     byte[] byReset = new byte[12];
                     m_infoData.Reset125(ref byReset);
                     return Exchange(byReset) != null;
@@ -492,11 +491,11 @@ namespace Base
         private byte[] NewRequest(byte byCmd, params byte[] byData)
         {
             byte[] byArray = new byte[7 + byData.Length];
-            byArray[0] = 170;
-            byArray[2] = 50;
+            byArray[0] = (byte)STRUCTCADR.HEADER;
+            byArray[2] = (byte)STRUCTCADR.TO_ADDR;
             byArray[3] = m_byCounter = (byte)m_infoData.IncCounter(m_byCounter);
             byArray[4] = (byte)(1 + byData.Length);
-            byArray[5] = byCmd;
+            byArray[State.CMD] = byCmd;
             byData.CopyTo(byArray, 6);
             return byArray;
         }
@@ -515,7 +514,7 @@ namespace Base
 
         /// <summary>
         /// Отправка и прием ответа в рамке кода: AA [1] [2] [3] [4]=n, n байт, CRC - 6 + n байт;
-        /// БУИ-125: 50 [1] [2] [3] [4][5]=n, n байт, 4 байта суммы SetCrc125 (младший первым), 46 - 11 + n байт.
+        /// БУИ-125: 32 [1] [2] [3] [4][5]=n, n байт, 4 байта суммы SetCrc125 (младший первым), 2E - 11 + n байт.
         /// Сумма считается по всем байтам до нее, как в SetCrc125
         /// </summary>
         private byte[] Exchange(byte[] byRequest)
@@ -537,7 +536,7 @@ namespace Base
                 {
                     return null;
                 }
-            } while (byHead[0] != (b125 ? 50 : 170));
+            } while (byHead[0] != (b125 ? 50 : (int)STRUCTCADR.HEADER));
             if (!ReadBytes(byHead, 1, byHead.Length - 1))
             {
                 return null;

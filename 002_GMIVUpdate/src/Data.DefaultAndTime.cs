@@ -273,20 +273,20 @@ namespace Base
                     ExchangeKeyDev.Rows[i + State.usOffsetForShKeyGM].HeaderCell.Value = "ШС" + Convert.ToString(i + 1) + " " + infoData.GetTypeSHText(i);
                 }
                 //Ключи ТМ
-                var ExchangePhoneNumber = ListDataGrid[6];
+                var ExchangeKeyTm = ListDataGrid[6];
                 for (j = 0; j < 30; j++)
                 {
                     for (i = 0; i < 8; i++)
                     {
-                        ExchangePhoneNumber.Rows[i].Cells[j].Value = null;
+                        ExchangeKeyTm.Rows[i].Cells[j].Value = null;
                     }
                 }
                 for (i = 0; i < 30; i++)
                 {
                     if (i < infoCountData[0])
-                        ExchangePhoneNumber.Columns[i].Visible = true;
+                        ExchangeKeyTm.Columns[i].Visible = true;
                     else
-                        ExchangePhoneNumber.Columns[i].Visible = false;
+                        ExchangeKeyTm.Columns[i].Visible = false;
                 }
                 //Порты доступа
                 var ExchangePortAccess = ListDataGrid[7];
@@ -383,16 +383,16 @@ namespace Base
                 try
                 {
                     DateTime nowTime = DateTime.Now;
-                    DateTime it = DateTime.Parse("01-01-1970 0:0:0");
+                    DateTime dtBase = DateTime.Parse("01-01-1970 0:0:0");
                     bool bErrorFormat = false;
-                    int iyd = HiLowToNumber(byArray, TypString.eChoseTimeDevice, ref bErrorFormat);
+                    int nSeconds = HiLowToNumber(byArray, TypString.eChoseTimeDevice, ref bErrorFormat);
                     if (bErrorFormat) // ответ без времени: дата не показывается
                         return;
-                    DateTime dt = it.AddSeconds(iyd);
+                    DateTime dt = dtBase.AddSeconds(nSeconds);
 
                     DataForChange.Items[3].Text = dt.Day.ToString("00") + "." + dt.Month.ToString("00") + "." + dt.Year.ToString("00") + "  " + dt.TimeOfDay;
 
-                    var nAbsValue = (int)Math.Abs(Convert.ToInt32((nowTime - dt).TotalSeconds));
+                    var nAbsValue = Math.Abs(Convert.ToInt32((nowTime - dt).TotalSeconds));
                     if (nAbsValue >= 5)
                         DataForChange.Items[4].Visible = true;
                     else
@@ -418,16 +418,16 @@ namespace Base
                 try
                 {
                     DateTime nowTime = DateTime.Now;
-                    DateTime it = DateTime.Parse("01-01-1970 0:0:0");
+                    DateTime dtBase = DateTime.Parse("01-01-1970 0:0:0");
                     bool bErrorFormat = false;
-                    int iyd = HiLowToNumber(byArray, TypString.eChoseTimeDevice, ref bErrorFormat);
+                    int nSeconds = HiLowToNumber(byArray, TypString.eChoseTimeDevice, ref bErrorFormat);
                     if (bErrorFormat) // ответ без времени: дата не показывается
                         return;
-                    DateTime dt = it.AddSeconds(iyd);
+                    DateTime dt = dtBase.AddSeconds(nSeconds);
 
                     DataForChange.Items[3].Text = dt.Day.ToString("00") + "." + dt.Month.ToString("00") + "." + dt.Year.ToString("00") + "  " + dt.TimeOfDay;
 
-                    var nAbsValue = (int)Math.Abs(Convert.ToInt32((nowTime - dt).TotalSeconds));
+                    var nAbsValue = Math.Abs(Convert.ToInt32((nowTime - dt).TotalSeconds));
                     if (nAbsValue >= 5)
                         DataForChange.Items[12].Visible = true;
                     else
