@@ -2732,8 +2732,6 @@ namespace Base
                     CSys.DialogForm(dlgP, DialogStatusClose, "", null, null, null);
                 }                    // GMV2PU
                 else if (Typ == TypeDeviceGM.GMV2Mag) {
-                    DescriptionTypDevice Dev2 = new DescriptionTypDevice();
-
                     DataGridView ListView = ListDataGrid[1];
                     if (ListView == null) {
                         return;
@@ -2786,7 +2784,7 @@ namespace Base
                         }
 
                         infoData.SetTypeDeviceInputInLineMAG(j, dev);
-                        ListView.Rows[j].Cells[0].Value = Dev2.NameTypeDeviceMAG[curr];
+                        ListView.Rows[j].Cells[0].Value = Dev.NameTypeDeviceMAG[curr];
                     }
                     infoCountData[7] += maxPM * 8;
                     infoCountData[8] += maxKey * 8;
@@ -2833,7 +2831,7 @@ namespace Base
                             curr = 5;
                         }
                         infoData.SetTypeDeviceInputOutLineMAG(j, dev);
-                        ListView.Rows[j].Cells[0].Value = Dev2.NameTypeDeviceMAG[curr];
+                        ListView.Rows[j].Cells[0].Value = Dev.NameTypeDeviceMAG[curr];
                     }
                     infoCountData[0] = 0;
                     infoCountData[2] = 3;
