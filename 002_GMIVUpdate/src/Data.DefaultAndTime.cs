@@ -55,15 +55,15 @@ namespace Base
                 int j = 0;
 
                 //Количество шлейфов/Количество спаренных/Количество зон/Локальное реле
-                var ExchangeDataTm = ListDataGrid[0];
+                var ExchangeSystemBlock = ListDataGrid[0];
                 for (i = 0; i < 1; i++)
                 {
                     for (j = 0; j < 3; j++)
                     {
                         if (j < 1)
-                            ExchangeDataTm.Rows[0].Cells[j].Value = "30";
+                            ExchangeSystemBlock.Rows[0].Cells[j].Value = "30";
                         else
-                            ExchangeDataTm.Rows[0].Cells[j].Value = "0";
+                            ExchangeSystemBlock.Rows[0].Cells[j].Value = "0";
                     }
                 }
                 infoCountData[0] = 30;//Количество ШС
